@@ -139,8 +139,7 @@ public class GameHuRet
 		}
         else if ((hutype1 & HFO_JYS) > 0)
         {
-            // This sets bjys to false, not true, so every bjys branch below is never taken.
-            bjys = false;
+            bjys = true;
         }
 
         // The highest long flag wins, so the count is 1 to 3, or 0 when no flag is set.

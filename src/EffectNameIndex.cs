@@ -1,0 +1,15 @@
+/// <summary>
+/// Table effects; EffectHelper pools the first eight.
+/// </summary>
+public enum EffectNameIndex
+{
+    Chi = 0,
+    Peng,
+    Gang,
+    Hu,
+    CurrPai,
+    Huang,
+    Fangpao,
+    Zimo,
+    None,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Tile tints set through PaiArr.ChangeColor.
+/// </summary>
+public enum MjColor
+{
+    normal,
+    active,
+    select,
+    unclick,
+}

@@ -1,0 +1,138 @@
+// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (coroutines included).
+// Not Unity's code: written from what the project's scripts call.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        private GameObject owner;
+        internal void Attach(GameObject go) { owner = go; }
+
+        public GameObject gameObject { get { return owner; } }
+        public Transform transform { get { return owner.transform; } }
+        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return owner.GetComponent(type); }
+        public T[] GetComponents<T>() where T : class { return owner.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() where T : class { return owner.GetComponentInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class { return owner.GetComponentsInChildren<T>(includeInactive); }
+        public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
+        // The old shortcut properties the scripts still use.
+        public Camera camera { get { return owner.GetComponent<Camera>(); } }
+        public Renderer renderer { get { return owner.GetComponent<Renderer>(); } }
+    }
+
+    public class Behaviour : Component
+    {
+        private bool isEnabled = true;
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (isEnabled == value) return;
+                isEnabled = value;
+                if (this is MonoBehaviour mb && gameObject != null && gameObject.activeInHierarchy && mb.awoken)
+                    FrameLoop.Call(mb, value ? "OnEnable" : "OnDisable");
+            }
+        }
+        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;
+        internal bool started;
+        internal List<Coroutine> coroutines = new List<Coroutine>();
+
+        internal void ResetRuntimeState()
+        {
+            awoken = false;
+            started = false;
+            coroutines = new List<Coroutine>();
+        }
+
+        /// <summary>Runs the routine up to its first yield now, then once a frame as its yields say.</summary>
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var co = new Coroutine(this, routine);
+            coroutines.Add(co);
+            co.Step();
+            return co;
+        }
+        public void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in coroutines) co.done = true;
+            coroutines.Clear();
+        }
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    public class YieldInstruction { }
+
+    /// <summary>A running routine; resumes on the frame its last yield asks for.</summary>
+    public sealed class Coroutine : YieldInstruction
+    {
+        private readonly MonoBehaviour owner;
+        private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal bool done;
+        internal int resumeFrame;
+        internal float resumeTime;
+        internal bool atEndOfFrame;
+        private Coroutine waitingOn;
+        private WWW waitingWww;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            stack.Push(routine);
+        }
+
+        internal bool Ready(bool endOfFrame)
+        {
+            if (done || endOfFrame != atEndOfFrame) return false;
+            if (waitingOn != null && !waitingOn.done) return false;
+            if (waitingWww != null && !waitingWww.isDone) return false;
+            return Time.frameCount >= resumeFrame && Time.time >= resumeTime - 1e-4f;
+        }
+
+        internal void Step()
+        {
+            waitingOn = null;
+            waitingWww = null;
+            atEndOfFrame = false;
+            while (stack.Count > 0)
+            {
+                IEnumerator top = stack.Peek();
+                if (!top.MoveNext())
+                {
+                    stack.Pop();
+                    continue;
+                }
+                object y = top.Current;
+                if (y is IEnumerator nested) { stack.Push(nested); continue; }
+                resumeFrame = Time.frameCount + 1;
+                resumeTime = 0f;
+                if (y is WaitForSeconds w) { resumeTime = Time.time + w.seconds; resumeFrame = Time.frameCount; }
+                else if (y is WaitForEndOfFrame) { atEndOfFrame = true; resumeFrame = Time.frameCount; }
+                else if (y is Coroutine c) waitingOn = c;
+                else if (y is WWW www) waitingWww = www;
+                return;
+            }
+            done = true;
+            owner.coroutines.Remove(this);
+        }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+}

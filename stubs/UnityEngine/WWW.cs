@@ -1,0 +1,44 @@
+// Stand-in for the Unity engine (UnityEngine.WWW): fetches a URL (http, https or file) in the
+// background; a coroutine that yields it resumes when it is done.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public sealed class WWW : IDisposable
+    {
+        private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        private readonly Task task;
+        public string url { get; private set; }
+        public byte[] bytes { get; private set; }
+        public string error { get; private set; }
+        public bool isDone { get { return task.IsCompleted; } }
+        public string text { get { return bytes == null ? null : System.Text.Encoding.UTF8.GetString(bytes); } }
+        public Texture2D texture
+        {
+            get
+            {
+                var t = new Texture2D(1, 1);
+                if (bytes != null) t.LoadImage(bytes);
+                return t;
+            }
+        }
+
+        public WWW(string url)
+        {
+            this.url = url;
+            task = Task.Run(async () =>
+            {
+                try
+                {
+                    var uri = new Uri(url);
+                    bytes = uri.IsFile ? File.ReadAllBytes(uri.LocalPath) : await http.GetByteArrayAsync(uri);
+                }
+                catch (Exception e) { error = e.Message; }
+            });
+        }
+        public void Dispose() { }
+    }
+}
