@@ -1,0 +1,8 @@
+
+/// <summary>
+/// 统计事件的类别
+/// </summary>
+public enum UserWant
+{
+    Game,
+}

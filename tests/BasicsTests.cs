@@ -1,0 +1,160 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Issue 2's jobs 1-8: the classes that need only the engine stand-in, as a scene would hold them.
+public class BasicsTests
+{
+    static T Add<T>(string name, Transform parent = null) where T : Component, new()
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go.AddComponent<T>();
+    }
+
+    static void Wire(object o, string field, object value)
+    {
+        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
+    }
+
+    [Fact]
+    public void StringsComeFromTheShippedResource()
+    {
+        FrameLoop.Reset(typeof(GameString).Assembly);
+        GameString.Init();
+        foreach (FieldInfo f in typeof(CNString).GetFields())
+            Assert.False(string.IsNullOrEmpty((string)f.GetValue(GameString.cnString)), f.Name);
+        Assert.Equal("天胡", GameString.cnString.Hu_TianHu);
+        Assert.Equal(" 带2根", string.Format(GameString.cnString.sf_daigen, 2));
+    }
+
+    [Theory]
+    [InlineData(0x4L, 0x40020001L, "清对 带2根 自摸", 8)]  // pengpenghu + qingyise, two gen, self-drawn
+    [InlineData(0x80L, 0x100000L, "双龙七对", 16)]          // seven pairs with two long
+    [InlineData(0x80L, 0x8000L, "天胡 七对", 16)]           // tian hu multiplies: (0+4)*4
+    [InlineData(0x4L, 0x400000L, "将对", 8)]               // jiang-yi-se pengpenghu
+    public void HandNamesAndFan(long hutype0, long hutype1, string name, int fan)
+    {
+        FrameLoop.Reset(typeof(GameString).Assembly);
+        GameString.Init();
+        GameHuRet ret = new GameHuRet();
+        ret.Init(hutype0, hutype1, 0);
+        Assert.Equal(name, ret.GetHuName());
+        Assert.Equal(fan, ret.zongfanshu);
+    }
+
+    [Fact]
+    public void SettlementRowsForWinnerAndRobbedKong()
+    {
+        FrameLoop.Reset(typeof(GameString).Assembly);
+        GameString.Init();
+        SuanfenRet sf = new SuanfenRet();
+        sf.hujiabianhao = 1;
+        sf.yinqianfenshu[1] = 30;
+        sf.gangyingfenshu[1] = 5;
+        sf.userpaiinfo[2] = 2;
+        sf.shuqianfenshu[2] = -30;
+        sf.gangshufenshu[2] = -5;
+        sf.Init(1, 2, "16");  // menqing, robbing a kong
+        string[] Row(int i) { string[] r = new string[8]; for (int c = 0; c < 8; c++) r[c] = sf.shuju[i, c]; return r; }
+        Assert.Equal(new[] { "门清", "x2", "抢杠胡", "", "16", "+30", "杠钱合计", "+5" }, Row(1));
+        Assert.Equal(new[] { "", "", "被抢杠", "", "", "-30", "杠钱合计", "-5" }, Row(2));
+    }
+
+    [Fact]
+    public void DeskDataInitUndoesARound()
+    {
+        FrameLoop.Reset(typeof(GameString).Assembly);
+        DeskData d = new DeskData();
+        d.LaiziArr.Add(5);
+        d.CurrPlayerIndex = 2;
+        d.CurrOper = PaiOper.OPER_PENG;
+        d.JiaBeiVal[3] = 4;
+        d.HaveHupai[1] = true;
+        d.SaiziArr = new byte[] { 3, 4 };
+        d.CurrGameState = 3;
+        d.Init();
+        Assert.Empty(d.LaiziArr);
+        Assert.Equal(255, d.CurrPlayerIndex);
+        Assert.Equal(PaiOper.OPER_NULL, d.CurrOper);
+        Assert.Equal(new[] { 1, 1, 1, 1 }, d.JiaBeiVal);
+        Assert.DoesNotContain(true, d.HaveHupai);
+        Assert.Null(d.SaiziArr);
+        Assert.Equal((int)DeskOper.DESK_WAITZG, d.CurrGameState);
+    }
+
+    [Fact]
+    public void FpsLabelAfterFrames()
+    {
+        FrameLoop.Reset(typeof(GameString).Assembly);
+        Add<VelnetraShowFps>("fps");
+        for (int i = 0; i < 26; i++) FrameLoop.Frame(0.02f);
+        Assert.Contains("50.00", GUI.Labels);
+    }
+
+    [Theory]
+    [InlineData(800, 600, 1.94f, 1.7f)]  // 4:3 (height 600 counts as width 640)
+    [InlineData(854, 480, 1.55f, 1.3f)]  // 16:9
+    public void CameraFitsTheScreen(int w, int h, float y, float size)
+    {
+        FrameLoop.Reset(typeof(GameString).Assembly);
+        int w0 = Screen.width, h0 = Screen.height;
+        Screen.width = w;
+        Screen.height = h;
+        InitByScreenSize fit = Add<Camera>("cam").gameObject.AddComponent<InitByScreenSize>();
+        FrameLoop.Frame();
+        Screen.width = w0;
+        Screen.height = h0;
+        Assert.Equal(y, fit.transform.localPosition.y, 3);
+        Assert.Equal(size, fit.camera.orthographicSize, 3);
+        Assert.False(fit.enabled);
+    }
+
+    [Fact]
+    public void FenItemRisesThenHides()
+    {
+        FrameLoop.Reset(typeof(GameString).Assembly);
+        FrameLoop.BeginScene();
+        uiFenItem item = Add<uiFenItem>("fen");
+        UILabel lb = Add<UILabel>("txt", item.transform);
+        Wire(item, "lbTxt", lb);
+        FrameLoop.EndScene();
+        item.Show("+20");
+        FrameLoop.Run(1.5f);
+        Assert.True(item.gameObject.activeSelf);
+        Assert.InRange(lb.transform.localPosition.y, 1f, 99f);
+        FrameLoop.Run(1.6f);
+        Assert.False(item.gameObject.activeSelf);
+        Assert.Equal(100f, lb.transform.localPosition.y, 3);
+        Assert.Equal("+20", lb.text);
+    }
+
+    [Fact]
+    public void ItemEffectLabels()
+    {
+        FrameLoop.Reset(typeof(GameString).Assembly);
+        FrameLoop.BeginScene();
+        uiEffObj obj = Add<uiEffObj>("eff");
+        uiUserEff[] seats = new uiUserEff[4];
+        for (int i = 0; i < 4; i++)
+        {
+            seats[i] = Add<uiUserEff>("seat" + i, obj.transform);
+            seats[i].piaofen = Add<UILabel>("piaofen", seats[i].transform);
+            seats[i].transRec = new GameObject("rec").transform;
+            seats[i].transRec.SetParent(seats[i].transform, false);
+            Wire(seats[i], "imgItem", Add<UISprite>("item", seats[i].transform));
+        }
+        Wire(obj, "userArr", seats);
+        FrameLoop.EndScene();
+        FrameLoop.Frame();
+        uiEffObj.Self.ShowEff(0, 2, 5, 30);
+        uiEffObj.Self.ShowEff(1, 3, 6, -20);
+        uiEffObj.Self.ShowEff(2, 1, 4, 0);
+        FrameLoop.Run(1.1f);
+        Assert.Equal("+30", seats[2].piaofen.text);
+        Assert.True(seats[2].piaofen.gameObject.activeSelf);
+        Assert.Equal("-20", seats[3].piaofen.text);
+        Assert.True(seats[3].piaofen.gameObject.activeSelf);
+        Assert.False(seats[1].piaofen.gameObject.activeSelf);  // zero: the item flies, no score
+    }
+}
