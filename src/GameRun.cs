@@ -495,6 +495,8 @@ public class GameRun : MonoBehaviour
         // The desk base is the table base times the caifu multiplier; for example, a base of 10
         // with caifu 3 gives 30.
         currDeskData.DeskDijin = zhuozidijin * caifu;
+        uiBtnFunction.Self.ShowDijin();
+        uiBtnFunction.Self.ShowDijinAni();
     }
     #endregion
     #region 轮到某个玩家起牌

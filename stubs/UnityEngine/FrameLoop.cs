@@ -59,7 +59,7 @@ namespace UnityEngine
         {
             loading = false;
             foreach (MonoBehaviour mb in pendingAwake.ToArray())
-                if (!mb.destroyed && mb.gameObject.activeInHierarchy) Wake(mb);
+                if (!mb.destroyed && !mb.gameObject.isAsset && mb.gameObject.activeInHierarchy) Wake(mb);
             pendingAwake.Clear();
         }
 
@@ -122,7 +122,7 @@ namespace UnityEngine
 
         internal static void Added(Behaviour b)
         {
-            if (!(b is MonoBehaviour mb)) return;
+            if (!(b is MonoBehaviour mb) || mb.gameObject.isAsset) return;
             if (loading) pendingAwake.Add(mb);
             else Wake(mb);
         }

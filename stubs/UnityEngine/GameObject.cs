@@ -150,6 +150,7 @@ namespace UnityEngine
             {
                 Component copy = c is Transform ? new Transform() : (Component)c.ShallowCopy();
                 if (copy is MonoBehaviour mb) mb.ResetRuntimeState();
+                if (copy is Renderer r) r.material = (Material)r.material.ShallowCopy();
                 copy.Attach(clone);
                 clone.components.Add(copy);
                 map[c] = copy;
