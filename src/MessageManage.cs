@@ -62,11 +62,8 @@ namespace info.soldavo.anqing.mj
             msg.MessageSCmd = scmd;
         }
 
-        // 未连接时发送的消息丢弃
         public static void SendMessage(MessageDate msg)
         {
-            if (client == null)
-                return;
             byte[] frame = msg.ToFrame();
             client.GetStream().Write(frame, 0, frame.Length);
         }
