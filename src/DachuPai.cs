@@ -72,9 +72,8 @@ public class DachuPai : PaiArr {
 		}
 	}
 	/// <summary>
-	/// The given seat's last discard is left out of the grid and its index stops one short,
-	/// presumably because that tile is still shown as the current discard. An empty list for that
-	/// seat makes Count-1 wrap to 255 as a byte.
+	/// The given seat's last discard is left out of the grid and shown as the current discard, so
+	/// its index stops one short until Chupai places it; that seat has at least one discard.
 	/// </summary>
 	public void ReConncet(List<byte>[] DacPai,byte player)
 	{
@@ -88,6 +87,7 @@ public class DachuPai : PaiArr {
 					AllPai[p][i].Visible=true;
 					AllPai[p][i].PaiVal=DacPai[p][i];
 				}
+				Chupai(player,DacPai[p][DacPai[p].Count-1]);
 			}else{
 				DachuIndex[p]=(byte)DacPai[p].Count;
 				for(int j=0;j<DacPai[p].Count;j++)
