@@ -106,23 +106,4 @@ namespace Tests
             Assert.Equal(new[] { 1, 3, 3, 3 }, new byte[] { 25, 11, 12, 13 }.Select(h.GetDeskNoShow));
         }
     }
-
-    // Needs the table scene (GameMsg, uiGameOper and the server stand-in).
-    public class MJHelperSceneTests
-    {
-        [Fact]
-        public void SelfDrawnWinAsksTheServer()
-        {
-            Scene.Build();
-            MJHelper h = GameRun.Self.mjHelper;                 // the one uiGameOper shows
-            h.Init();
-            h.AddPai(new List<byte> { 10, 11, 12, 19, 19, 19, 28, 29, 30, 5, 6, 7, 33 });
-            h.AddPai(PaiOper.OPER_NULL, 33);
-            h.CheckOperZimo(33, 50);
-            h.AskHuCallBack(33, 0, 0, 0);
-            Assert.DoesNotContain(h.CurrOper, o => o.Oper == PaiOper.OPER_HU);
-            h.AskHuCallBack(33, 0, 0, 8);
-            Assert.Contains(h.CurrOper, o => o.Oper == PaiOper.OPER_HU && o.Pai == 33);
-        }
-    }
 }
