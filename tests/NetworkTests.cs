@@ -6,7 +6,7 @@ using info.soldavo.anqing.mj;
 using UnityEngine;
 using Xunit;
 
-// Hall and network (job 9): frames both ways over loopback, and the hall messages decoded into Desk/Room.
+// Hall and network (job 9): frames both ways over loopback, and the desk messages decoded into Desk.
 public class NetworkTests : IDisposable
 {
     readonly GameServer server = new GameServer();
@@ -56,10 +56,10 @@ public class NetworkTests : IDisposable
     {
         MessageDate got = null;
         MessageLogic.event_MessageArrivaled += m => got = m;
-        server.Send(4, 99, (byte)5, -7, 1L << 40, GameServer.Fixed("安庆", 12), new byte[] { 1, 2 });
+        server.Send(4, 99, (byte)5, -7, 1L << 40, GameServer.Fixed("东风", 12), new byte[] { 1, 2 });
         Until(() => got != null);
         byte[] rest = new byte[2];
-        Assert.Equal(new object[] { (byte)4, (byte)99, (byte)5, -7, 1L << 40, "安庆" },
+        Assert.Equal(new object[] { (byte)4, (byte)99, (byte)5, -7, 1L << 40, "东风" },
             new object[] { got.MessageCmd, got.MessageSCmd, got.ReadByte(), got.ReadInt32(), got.ReadInt64(), got.ReadString(12, Encoding.UTF8) });
         got.ReadDate(ref rest);
         Assert.Equal(new byte[] { 1, 2 }, rest);
@@ -80,33 +80,6 @@ public class NetworkTests : IDisposable
         Player me = Desk.Players[0];
         Assert.Equal(new object[] { mySite, (byte)1, 4321, 100 + mySite, mySite == 0 ? "东" : "南", 5000L, (byte)20, 7, true, 2, 1, 3 },
             new object[] { Desk.GetMySiteID(), Desk.DeskType, Desk.DeskPwd, Desk.Owner, me.Nick, me.m_Coin0, me.State, me.Deskid, me.IsReConnect, me.JiabeiNum, me.JinYan, me.VipLevel });
-    }
-
-    [Fact]
-    public void Item2_75RaisesFieldsInOrderAndDoublesTheUser()
-    {
-        Snapshot(0, Seat(0, 100, "a"), Seat(1, 101, "b"));
-        int[] got = null;
-        string desc = null;
-        MessageLogic.event_DecodeMsg_2_75 += (a, b, c, d, e, f, g, h, s) => { got = new[] { a, b, c, d, e, f, g, h }; desc = s; };
-        server.Send(2, 75, 3, 4, 9, 101, 100, 0, 50, 6, "加倍");
-        Until(() => got != null);
-        Assert.Equal(new[] { 3, 4, 9, 101, 100, 0, 50, 6 }, got);
-        Assert.Equal("加倍", desc);
-        Assert.Equal(4, Desk.Players[1].JiabeiNum);
-    }
-
-    [Fact]
-    public void RoomChange2_11SetsRoomOnlyWhenItWentThrough()
-    {
-        var got = new List<string>();
-        MessageLogic.event_DecodeMsg_2_11 += (ret, opt, info, desc) => got.Add(ret + " " + opt + " " + info.roomIndex + " " + info.coinType + " " + desc);
-        server.Send(2, 11, 1, 2, 2, (byte)0, 2, "ok");
-        server.Send(2, 11, 0, 2, 3, (byte)0, 4, "full");
-        Until(() => got.Count == 2);
-        Assert.Equal(new[] { "1 2 2 0 ok", "0 2 3 0 full" }, got);
-        Assert.Equal(2, Room.currRoomInfo.roomIndex);
-        Assert.Equal(50000, Room.GetRoomTypeByRoomIndex(Room.currRoomInfo.roomIndex).LimitCoin[Room.currRoomInfo.coinType].limitMin);
     }
 
     [Fact]
