@@ -14,6 +14,4 @@ public class EventDelegate
     {
         foreach (EventDelegate d in list.ToArray()) d.Execute();
     }
-    public static void Set(List<EventDelegate> list, Callback call) { list.Clear(); list.Add(new EventDelegate(call)); }
-    public static void Add(List<EventDelegate> list, Callback call) { list.Add(new EventDelegate(call)); }
 }

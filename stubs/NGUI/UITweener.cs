@@ -6,18 +6,13 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
-    public enum Style { Once, Loop, PingPong }
+    public enum Method { Linear, EaseIn }
 
     public Method method = Method.Linear;
-    public Style style = Style.Once;
     public float duration = 1f;
-    public float delay;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     private float factor;
     private int direction = 1;
-
-    public float tweenFactor { get { return factor; } set { factor = Mathf.Clamp01(value); } }
 
     /// <summary>Gets or adds the tween on the object and starts it from where the object is now.</summary>
     protected static T Begin<T>(GameObject go, float duration) where T : UITweener, new()
@@ -26,7 +21,6 @@ public abstract class UITweener : MonoBehaviour
         comp.duration = duration;
         comp.factor = 0f;
         comp.direction = 1;
-        comp.style = Style.Once;
         comp.enabled = true;
         return comp;
     }
@@ -34,9 +28,7 @@ public abstract class UITweener : MonoBehaviour
     void Update()
     {
         factor += (duration > 0f ? Time.deltaTime / duration : 1f) * direction;
-        bool finished = style == Style.Once && (factor >= 1f || factor <= 0f);
-        if (style == Style.Loop && factor > 1f) factor -= 1f;
-        if (style == Style.PingPong && (factor > 1f || factor < 0f)) direction = -direction;
+        bool finished = factor >= 1f || factor <= 0f;
         factor = Mathf.Clamp01(factor);
         Sample(factor, finished);
         if (finished)
@@ -48,14 +40,7 @@ public abstract class UITweener : MonoBehaviour
 
     public void Sample(float f, bool isFinished)
     {
-        float v = f;
-        switch (method)
-        {
-            case Method.EaseIn: v = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - f)); break;
-            case Method.EaseOut: v = Mathf.Sin(0.5f * Mathf.PI * f); break;
-            case Method.EaseInOut: v = 0.5f - 0.5f * Mathf.Cos(Mathf.PI * f); break;
-        }
-        OnUpdate(v, isFinished);
+        OnUpdate(method == Method.EaseIn ? 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - f)) : f, isFinished);
     }
 
     protected abstract void OnUpdate(float factor, bool isFinished);

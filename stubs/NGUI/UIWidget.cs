@@ -1,13 +1,11 @@
-// Stand-in for NGUI's widgets: UIWidget with its colour and alpha, UILabel (text), UISprite
-// (sprite name) and UITexture. Nothing is drawn; the state is kept for the host to read.
+// Stand-in for NGUI's widgets: UIWidget with its colour and alpha, UILabel (text) and UISprite
+// (sprite name). Nothing is drawn; the state is kept for the host to read.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
     public int width = 100;
-    public int height = 100;
-    public int depth;
     public float alpha
     {
         get { return color.a; }
@@ -23,9 +21,4 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
     public string spriteName = string.Empty;
-}
-
-public class UITexture : UIWidget
-{
-    public Texture mainTexture;
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "mahjong-data");
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isMobilePlatform { get { return false; } }
         private static readonly List<string> shots = new List<string>();
 
         public static void CaptureScreenshot(string filename) { shots.Add(filename); }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public override string name { get { return goName; } set { goName = value; } }
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
-        public string tag = "Untagged";
         public int layer;
 
         public GameObject() : this("New Game Object") { }
@@ -79,17 +78,6 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t) list.Add(t);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>() where T : class
-        {
-            T own = GetComponent<T>();
-            if (own != null) return own;
-            for (int i = 0; i < transform.childCount; i++)
-            {
-                T found = transform.GetChild(i).gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return null;
-        }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class
         {
             var list = new List<T>();
@@ -114,7 +102,6 @@ namespace UnityEngine
                 FrameLoop.Invoke(m, c, m.GetParameters().Length == 0 ? null : new[] { value });
             }
         }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value); }
 
         public static GameObject Find(string name)
         {
@@ -143,7 +130,6 @@ namespace UnityEngine
         {
             var clone = new GameObject(name, false);
             clone.active = active;
-            clone.tag = tag;
             clone.layer = layer;
             map[this] = clone;
             foreach (Component c in components)
@@ -162,6 +148,4 @@ namespace UnityEngine
             return clone;
         }
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         /// <summary>Where the log goes; standard error unless the host points it elsewhere.</summary>
         public static TextWriter Out = Console.Error;
         public static void Log(object message) { Out.WriteLine(message); }
-        public static void LogWarning(object message) { Out.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Out.WriteLine("Error: " + message); }
     }
 

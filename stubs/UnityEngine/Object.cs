@@ -47,15 +47,6 @@ namespace UnityEngine
             return map[original];
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Instantiate(original);
-            Transform t = o is Component c ? c.transform : ((GameObject)o).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return o;
-        }
-
         // Fields that point into the cloned hierarchy point at the clone's parts, as in Unity.
         private static void RemapFields(Component c, Dictionary<Object, Object> map)
         {
@@ -89,7 +80,5 @@ namespace UnityEngine
             else if (obj is Component c) c.gameObject.RemoveComponent(c);
             else obj.destroyed = true;
         }
-        public static void Destroy(Object obj, float t) { Destroy(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
     }
 }

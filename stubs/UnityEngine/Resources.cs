@@ -78,22 +78,14 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public float fieldOfView = 60f;
-        public float depth;
-        public static Camera main;
     }
 
     /// <summary>Plays clips: nothing is heard, the last clip played is kept.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool mute;
-        public bool loop;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void PlayOneShot(AudioClip c) { clip = c; isPlaying = c != null; }
-        public void Stop() { isPlaying = false; }
     }
 }
