@@ -93,7 +93,7 @@ public static class Program
     }
 
     /// <summary>A typed field: b:byte, i:int, l:long, sN:text (a fixed N-byte string).</summary>
-    static object Field(string token)
+    public static object Field(string token)
     {
         int colon = token.IndexOf(':');
         string type = token.Substring(0, colon), value = token.Substring(colon + 1);
@@ -149,19 +149,14 @@ public static class Program
     static void PrintTable()
     {
         GameObject table = GameRun.Self.gameObject;
-        var hands = (List<Majiang>[])Private(table.GetComponent<HandsPai>(), "AllPai");
         for (byte p = 0; p < 4; p++)
         {
-            var hand = new List<string>();
-            if (hands[p] != null)
-                foreach (Majiang mj in hands[p]) if (mj.Visible) hand.Add(mj.PaiVal == 0 ? "?" : mj.PaiVal.ToString());
+            List<string> hand = Visible(table.GetComponent<HandsPai>(), p).ConvertAll(v => v == 0 ? "?" : v.ToString());
             Console.WriteLine("  {0,-8} hand [{1}] discards [{2}] sets [{3}] flowers [{4}]", Seats[p], string.Join(" ", hand),
                 Tiles(table.GetComponent<DachuPai>().GetPlayerPai(p)), Tiles(table.GetComponent<CpgPai>().GetPlayerPai(p)),
                 Tiles(table.GetComponent<BuhuaPai>().GetPlayerPai(p)));
         }
-        int wall = 0;
-        foreach (Majiang mj in (List<Majiang>)Private(table.GetComponent<DeskPai>(), "AllPai")) if (mj.Visible) wall++;
-        Console.WriteLine("  wall {0}", wall);
+        Console.WriteLine("  wall {0}", Visible(table.GetComponent<DeskPai>(), -1).Count);
         foreach (string root in new[] { "UI", "GameRun" }) PrintLabels(GameObject.Find(root).transform, root);
     }
 
@@ -184,8 +179,14 @@ public static class Program
         }
     }
 
-    static object Private(object target, string field)
+    /// <summary>The values of a tile group's visible tiles in the order they stand, for one seat
+    /// (seat -1: the wall's single list); read as an inspector would, since a hand with its slot 0
+    /// empty can't be read through GetPlayerPai.</summary>
+    public static List<byte> Visible(PaiArr arr, int seat)
     {
-        return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        object all = arr.GetType().GetField("AllPai", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(arr);
+        var vals = new List<byte>();
+        foreach (Majiang mj in seat < 0 ? (List<Majiang>)all : ((List<Majiang>[])all)[seat]) if (mj.Visible) vals.Add(mj.PaiVal);
+        return vals;
     }
 }

@@ -36,9 +36,9 @@ public class uiUserinfo : MonoBehaviour {
 
     public void Init()
     {
+        Reconnect();
         for (int i = 0; i < 4; i++)
         {
-            SetUserInfo(i);
             txtBei[i].gameObject.SetActive(false);
         }
     }

@@ -12,11 +12,6 @@ public class BasicsTests
         return go.AddComponent<T>();
     }
 
-    static void Wire(object o, string field, object value)
-    {
-        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
-    }
-
     [Fact]
     public void StringsComeFromTheShippedResource()
     {
@@ -117,7 +112,7 @@ public class BasicsTests
         FrameLoop.BeginScene();
         uiFenItem item = Add<uiFenItem>("fen");
         UILabel lb = Add<UILabel>("txt", item.transform);
-        Wire(item, "lbTxt", lb);
+        SceneBuilder.Wire(item, "lbTxt", lb);
         FrameLoop.EndScene();
         item.Show("+20");
         FrameLoop.Run(1.5f);
@@ -142,9 +137,9 @@ public class BasicsTests
             seats[i].piaofen = Add<UILabel>("piaofen", seats[i].transform);
             seats[i].transRec = new GameObject("rec").transform;
             seats[i].transRec.SetParent(seats[i].transform, false);
-            Wire(seats[i], "imgItem", Add<UISprite>("item", seats[i].transform));
+            SceneBuilder.Wire(seats[i], "imgItem", Add<UISprite>("item", seats[i].transform));
         }
-        Wire(obj, "userArr", seats);
+        SceneBuilder.Wire(obj, "userArr", seats);
         FrameLoop.EndScene();
         FrameLoop.Frame();
         uiEffObj.Self.ShowEff(0, 2, 5, 30);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using info.soldavo.anqing.mj;
 using UnityEngine;
 using Xunit;
@@ -16,27 +15,8 @@ namespace Tests
         static string Text(Component root, string path) { return Obj(root, path).GetComponent<UILabel>().text; }
         static byte[] Sent41() { return Scene.Sent(4, 1).Fields; }
 
-        // Visible tiles in the order they stand (a hand with its slot 0 empty can't be read through GetPlayerPai).
-        static List<byte> Tiles(Component arr, int seat)
-        {
-            object all = arr.GetType().GetField("AllPai", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(arr);
-            var list = seat < 0 ? (List<Majiang>)all : ((List<Majiang>[])all)[seat];
-            var vals = new List<byte>();
-            foreach (Majiang mj in list) if (mj.Visible) vals.Add(mj.PaiVal);
-            return vals;
-        }
-        static List<byte> Hand(int seat) { return Tiles(GameRun.Self.GetComponent<HandsPai>(), seat); }
-        static int Wall() { return Tiles(GameRun.Self.GetComponent<DeskPai>(), -1).Count; }
-
-        // Seated at mySite, the dealer one seat before me (LEFT); my 13 tiles dealt, 4_10 sent back, hand sorted.
-        static byte[] Deal(byte mySite, params byte[] hand)
-        {
-            Scene.Seat(mySite);
-            var f = new List<object> { mySite, (byte)((mySite + 3) % 4), (byte)3, (byte)4, (byte)0, (byte)0, (byte)0, (byte)hand.Length };
-            foreach (byte b in hand) f.Add(b);
-            Scene.Send(4, 10, f.ToArray());
-            return Scene.Sent(4, 10).Fields;
-        }
+        static List<byte> Hand(int seat) { return Program.Visible(GameRun.Self.GetComponent<HandsPai>(), seat); }
+        static int Wall() { return Program.Visible(GameRun.Self.GetComponent<DeskPai>(), -1).Count; }
 
         static void Item(int itemid, int num, int user, int target, int coinval)
         {
@@ -145,7 +125,7 @@ namespace Tests
         public void Job12_DealThirteenTilesSentBackThenSorted()
         {
             byte[] given = { 31, 10, 28, 19, 12, 10, 21, 13, 28, 20, 11, 30, 10 };
-            Assert.Equal(new byte[] { 1 }, Deal(1, given));     // my site id, not my index
+            Assert.Equal(new byte[] { 1 }, Scene.Deal(1, given));     // my site id, not my index
             Assert.Equal(given, Hand(0));
             Assert.Equal(new[] { "3", "4" }, Array.ConvertAll(GameRun.Self.transform.Find("Saizi").GetComponentsInChildren<UILabel>(), l => l.text));
             Assert.Equal(new[] { 13, 13, 14 }, new[] { Hand(1).Count, Hand(2).Count, Hand(3).Count });
@@ -171,7 +151,7 @@ namespace Tests
         [Fact]
         public void Job14_MyDrawFillsSlot0OffersKongAndCountsDown()
         {
-            Deal(0, 10, 10, 10, 11, 12, 13, 19, 20, 21, 28, 28, 30, 31);
+            Scene.Deal(0, 10, 10, 10, 11, 12, 13, 19, 20, 21, 28, 28, 30, 31);
             FrameLoop.Run(1.1f);
             int wall = Wall();
             Scene.Send(4, 20, (byte)0, 0, (byte)10, 79);

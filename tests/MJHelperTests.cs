@@ -20,12 +20,7 @@ namespace Tests
         }
         static Majiang Tile(byte val, SeatIndex owner)
         {
-            GameObject go = new GameObject("pai");              // as the tile prefab
-            go.AddComponent<MeshRenderer>();
-            go.AddComponent<Animation>();
-            new GameObject("laizi").transform.SetParent(go.transform, false);
-            new GameObject("gang").transform.SetParent(go.transform, false);
-            Majiang m = go.AddComponent<Majiang>();
+            Majiang m = ((GameObject)Object.Instantiate(SceneBuilder.Tile("majiang"))).GetComponent<Majiang>();
             m.PaiVal = val;
             m.Owner = (byte)owner;
             return m;

@@ -16,11 +16,7 @@ namespace Tests
         // Seated at mySite; the seat on my left deals, I get these 13 tiles.
         static void Deal(byte mySite, params byte[] hand)
         {
-            Scene.Seat(mySite);
-            var f = new List<object> { mySite, (byte)((mySite + 3) % 4), (byte)3, (byte)4, (byte)0, (byte)0, (byte)0, (byte)13 };
-            f.AddRange(hand.Cast<object>());
-            Scene.Send(4, 10, f.ToArray());
-            Assert.NotNull(Scene.Sent(4, 10));
+            Assert.NotNull(Scene.Deal(mySite, hand));
             FrameLoop.Run(1.5f);
         }
         static void Op(int site, PaiOper oper, byte pai, byte type = 0)
@@ -36,10 +32,9 @@ namespace Tests
         static byte[] Sent() { return Scene.Sent(4, 21).Fields; }
         static byte[] Frame(int site, PaiOper oper, byte pai) { return new byte[] { (byte)site, (byte)oper, pai, 0 }; }
 
-        static List<byte> Shown(List<byte> slots) { return slots.Where(v => v != 0).ToList(); }
-        static List<byte> Discards(int seat) { return Shown(GameRun.Self.GetComponent<DachuPai>().GetPlayerPai((byte)seat)); }
-        static List<byte> Sets(int seat) { return Shown(GameRun.Self.GetComponent<CpgPai>().GetPlayerPai((byte)seat)); }
-        static List<byte> Flowers(int seat) { return Shown(GameRun.Self.GetComponent<BuhuaPai>().GetPlayerPai((byte)seat)); }
+        static List<byte> Discards(int seat) { return Scene.Shown(GameRun.Self.GetComponent<DachuPai>().GetPlayerPai((byte)seat)); }
+        static List<byte> Sets(int seat) { return Scene.Shown(GameRun.Self.GetComponent<CpgPai>().GetPlayerPai((byte)seat)); }
+        static List<byte> Flowers(int seat) { return Scene.Shown(GameRun.Self.GetComponent<BuhuaPai>().GetPlayerPai((byte)seat)); }
 
         // The option buttons shown, by their labels.
         static string Options()

@@ -22,22 +22,16 @@ public class RoundEndJobTests
     static void Send(string frame)
     {
         string[] w = frame.Split(' ');
-        object[] f = w.Skip(2).Select(t => t.Split(':')).Select(t => t[0] == "b" ? byte.Parse(t[1]) : t[0] == "i" ? int.Parse(t[1])
-            : t[0] == "l" ? long.Parse(t[1]) : (object)GameServer.Fixed(t[1], int.Parse(t[0].Substring(1)))).ToArray();
-        Scene.Send(byte.Parse(w[0]), byte.Parse(w[1]), f);
+        Scene.Send(byte.Parse(w[0]), byte.Parse(w[1]), w.Skip(2).Select(Program.Field).ToArray());
     }
 
     static GameObject Ui(string path) { return GameObject.Find("UI").transform.Find(path).gameObject; }
     static string Text(string path) { return Ui(path).GetComponent<UILabel>().text; }
     static bool Ready { get { return Ui("MainOper/btnReady").activeSelf; } }
     static T Table<T>() where T : Component { return GameRun.Self.GetComponent<T>(); }
-    static List<byte> Shown(List<byte> pai) { return pai.FindAll(v => v != 0); }
 
-    // The visible tiles under the table's anchors named so (e.g. "HandsPaiRight", "DeskPai").
-    static List<byte> Tiles(string anchor)
-    {
-        return GameRun.Self.GetComponentsInChildren<Majiang>().Where(m => m.transform.parent.gameObject.name.StartsWith(anchor)).Select(m => m.PaiVal).ToList();
-    }
+    static List<byte> Hand(int seat) { return Program.Visible(Table<HandsPai>(), seat); }
+    static List<byte> Wall() { return Program.Visible(Table<DeskPai>(), -1); }
 
     // LEFT (site 3) deals me 13 tiles; anim: the deal played through.
     static void Deal(bool anim = true)
@@ -108,13 +102,13 @@ public class RoundEndJobTests
             FrameLoop.Run(0.5f);
         }
         CpgPai cpg = Table<CpgPai>();
-        Assert.Equal(new byte[] { 100, 100, 100, 100 }, Shown(cpg.GetPlayerPai(1)));
-        Assert.Equal(new byte[13], Tiles("HandsPaiOpposite"));
+        Assert.Equal(new byte[] { 100, 100, 100, 100 }, Scene.Shown(cpg.GetPlayerPai(1)));
+        Assert.Equal(new byte[13], Hand(2));
         Send("4 49 b:4 b:0 b:0 b:0 b:1 b:0 b:10 b:1 b:3 b:2 b:3 b:3 b:3 b:4 b:1 b:2 b:0 b:13 b:14 b:3 b:15 b:3 b:16 b:3 b:17 b:3 b:18 b:1"
             + " b:3 b:0 b:13 b:22 b:3 b:23 b:3 b:24 b:3 b:25 b:3 b:26 b:1 b:4 b:0 b:0 b:1 b:1 b:5 b:2 b:0 b:3 b:0");
-        Assert.Equal(new byte[] { 5, 5, 5, 5 }, Shown(cpg.GetPlayerPai(1)));
-        Assert.Equal(new byte[] { 1, 1, 1, 2, 2, 2, 3, 3, 3, 4 }, Tiles("HandsPaiRight").OrderBy(v => v));
-        Assert.Equal(new byte[] { 14, 14, 14, 15, 15, 15, 16, 16, 16, 17, 17, 17, 18 }, Tiles("HandsPaiOpposite").OrderBy(v => v));
+        Assert.Equal(new byte[] { 5, 5, 5, 5 }, Scene.Shown(cpg.GetPlayerPai(1)));
+        Assert.Equal(new byte[] { 1, 1, 1, 2, 2, 2, 3, 3, 3, 4 }, Hand(1).OrderBy(v => v));
+        Assert.Equal(new byte[] { 14, 14, 14, 15, 15, 15, 16, 16, 16, 17, 17, 17, 18 }, Hand(2).OrderBy(v => v));
     }
 
     // 4_60: count; per seat site, hand count, bought, bonus; my hand as (tile, count); dice(4); 4 unused;
@@ -132,12 +126,12 @@ public class RoundEndJobTests
     {
         Scene.Seat();
         Send(Reconnect(1, 14, "b:4"));    // my turn, the fourth 10 just drawn
-        Assert.Equal(new byte[] { 10, 10, 10, 10, 11, 12, 13, 19, 20, 21, 29, 29, 30, 32 }, Shown(Table<HandsPai>().GetPlayerPai(0)).OrderBy(v => v));
-        Assert.Equal(new[] { 13, 10, 13 }, new[] { "Right", "Opposite", "Left" }.Select(s => Tiles("HandsPai" + s).Count));
+        Assert.Equal(new byte[] { 10, 10, 10, 10, 11, 12, 13, 19, 20, 21, 29, 29, 30, 32 }, Scene.Shown(Table<HandsPai>().GetPlayerPai(0)).OrderBy(v => v));
+        Assert.Equal(new[] { 13, 10, 13 }, new[] { 1, 2, 3 }.Select(s => Hand(s).Count));
         DachuPai dachu = Table<DachuPai>();
-        Assert.Equal(new[] { "31", "", "6", "5 7" }, Enumerable.Range(0, 4).Select(p => string.Join(" ", Shown(dachu.GetPlayerPai((byte)p)))));
-        Assert.Equal(new byte[] { 28, 28, 28 }, Shown(Table<CpgPai>().GetPlayerPai(2)));
-        Assert.Empty(Tiles("DeskPai"));
+        Assert.Equal(new[] { "31", "", "6", "5 7" }, Enumerable.Range(0, 4).Select(p => string.Join(" ", Scene.Shown(dachu.GetPlayerPai((byte)p)))));
+        Assert.Equal(new byte[] { 28, 28, 28 }, Scene.Shown(Table<CpgPai>().GetPlayerPai(2)));
+        Assert.Empty(Wall());
         Assert.True(GameRun.Self.transform.Find("DeskSeat/zhuangLeft").gameObject.activeSelf);
         Assert.Equal("暗杠 10", Text("GameOper/objOper/OperBtn0/txtName"));
         Assert.True(Ui("GameOper/objOper/OperBtn0").activeSelf && Ui("Daojishi").activeSelf);
@@ -146,7 +140,7 @@ public class RoundEndJobTests
         Scene.Seat();
         Send(Reconnect(2, 13, "b:3"));    // LEFT's 7 waits for answers: pass at once
         Assert.Equal(new byte[] { 0, (byte)PaiOper.OPER_GUO, 0, 0 }, Scene.Sent(4, 21).Fields);
-        Assert.Equal("5 7", string.Join(" ", Shown(Table<DachuPai>().GetPlayerPai(3))));    // 7 the current discard
+        Assert.Equal("5 7", string.Join(" ", Scene.Shown(Table<DachuPai>().GetPlayerPai(3))));    // 7 the current discard
     }
 
     [Fact]
@@ -154,11 +148,11 @@ public class RoundEndJobTests
     {
         Scene.Seat();
         Deal();
-        int wall = Tiles("DeskPai").Count;
+        int wall = Wall().Count;
         GameRun.Self.G_Fanlaizi(12, new List<byte> { 13 }, new List<byte> { 12 });
         FrameLoop.Run(4.5f);
         Majiang pizi = Table<DeskPai>().LaiziPi;        // taken from the wall, face up
-        Assert.Equal((true, false, (byte)12, wall - 1), (pizi.Visible, pizi.TurnRound, pizi.PaiVal, Tiles("DeskPai").Count));
+        Assert.Equal((true, false, (byte)12, wall - 1), (pizi.Visible, pizi.TurnRound, pizi.PaiVal, Wall().Count));
         Assert.Equal(new[] { "True", "13", "12" }, new[] { Ui("Laizi").activeSelf.ToString(), Text("Laizi/txtLaizi"), Text("Laizi/txtGang") });
         bool Mark(byte v, string m) { return Table<HandsPai>().FindPai(v, 0).transform.Find(m).gameObject.activeSelf; }
         Assert.True(Mark(13, "laizi") && Mark(12, "gang"));

@@ -34,6 +34,23 @@ namespace Tests
             return server.WaitFor(cmd, scmd, 1000);
         }
 
+        /// <summary>Seated at mySite, the seat on my left deals and I get these tiles (4_10); returns the
+        /// 4_10 the client sends back after the deal.</summary>
+        public static byte[] Deal(byte mySite, params byte[] hand)
+        {
+            Seat(mySite);
+            var f = new System.Collections.Generic.List<object> { mySite, (byte)((mySite + 3) % 4), (byte)3, (byte)4, (byte)0, (byte)0, (byte)0, (byte)hand.Length };
+            foreach (byte b in hand) f.Add(b);
+            Send(4, 10, f.ToArray());
+            return Sent(4, 10).Fields;
+        }
+
+        /// <summary>The tiles in a group's slots, empty slots left out.</summary>
+        public static System.Collections.Generic.List<byte> Shown(System.Collections.Generic.List<byte> slots)
+        {
+            return slots.FindAll(v => v != 0);
+        }
+
         /// <summary>Four players at the desk, my site id given; desk type and password as given.</summary>
         public static void Seat(byte mySite = 0, byte deskType = 0, int pwd = 0)
         {
