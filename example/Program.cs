@@ -124,10 +124,9 @@ public static class Program
 
     static GameObject Find(string path)
     {
-        foreach (string root in new[] { "UI", "GameRun", "Camera" })
+        foreach (GameObject r in SceneBuilder.Roots)
         {
-            GameObject r = GameObject.Find(root);
-            Transform t = r == null ? null : r.transform.Find(path) ?? FindDeep(r.transform, path);
+            Transform t = r.transform.Find(path) ?? FindDeep(r.transform, path);
             if (t != null) return t.gameObject;
         }
         throw new InvalidOperationException("no object " + path);
@@ -146,18 +145,21 @@ public static class Program
 
     static readonly string[] Seats = { "Mine", "Right", "Opposite", "Left" };
 
+    /// <summary>The table while it is shown, then every active label and button. Another seat's
+    /// standing tile faces away from me (?) until the reveal or a win lays it down.</summary>
     static void PrintTable()
     {
         GameObject table = GameRun.Self.gameObject;
-        for (byte p = 0; p < 4; p++)
+        for (byte p = 0; p < 4 && table.activeSelf; p++)
         {
-            List<string> hand = Visible(table.GetComponent<HandsPai>(), p).ConvertAll(v => v == 0 ? "?" : v.ToString());
+            List<string> hand = VisibleTiles(table.GetComponent<HandsPai>(), p).ConvertAll(mj =>
+                mj.PaiVal == 0 || (p != 0 && !mj.GetComponent<Animation>().IsPlaying(MjAni.mjDaopai.ToString())) ? "?" : mj.PaiVal.ToString());
             Console.WriteLine("  {0,-8} hand [{1}] discards [{2}] sets [{3}] flowers [{4}]", Seats[p], string.Join(" ", hand),
                 Tiles(table.GetComponent<DachuPai>().GetPlayerPai(p)), Tiles(table.GetComponent<CpgPai>().GetPlayerPai(p)),
                 Tiles(table.GetComponent<BuhuaPai>().GetPlayerPai(p)));
         }
-        Console.WriteLine("  wall {0}", Visible(table.GetComponent<DeskPai>(), -1).Count);
-        foreach (string root in new[] { "UI", "GameRun" }) PrintLabels(GameObject.Find(root).transform, root);
+        if (table.activeSelf) Console.WriteLine("  wall {0}", Visible(table.GetComponent<DeskPai>(), -1).Count);
+        foreach (GameObject root in SceneBuilder.Roots) if (root.activeSelf) PrintLabels(root.transform, root.name);
     }
 
     static string Tiles(List<byte> pai)
@@ -184,9 +186,12 @@ public static class Program
     /// empty can't be read through GetPlayerPai.</summary>
     public static List<byte> Visible(PaiArr arr, int seat)
     {
+        return VisibleTiles(arr, seat).ConvertAll(mj => mj.PaiVal);
+    }
+
+    static List<Majiang> VisibleTiles(PaiArr arr, int seat)
+    {
         object all = arr.GetType().GetField("AllPai", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(arr);
-        var vals = new List<byte>();
-        foreach (Majiang mj in seat < 0 ? (List<Majiang>)all : ((List<Majiang>[])all)[seat]) if (mj.Visible) vals.Add(mj.PaiVal);
-        return vals;
+        return (seat < 0 ? (List<Majiang>)all : ((List<Majiang>[])all)[seat]).FindAll(mj => mj.Visible);
     }
 }

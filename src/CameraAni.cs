@@ -2,10 +2,14 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Moves the table camera (a root object) between its views, zooms on a tile, and shakes on kongs
-/// and wins.
+/// Moves the table camera's rig (a root object) between its views, zooms on a tile, and shakes on
+/// kongs and wins. The camera under the rig keeps the spot fitted to the screen (InitByScreenSize),
+/// so the views are offsets from the play view.
 /// </summary>
 public class CameraAni : MonoBehaviour {
+
+    [SerializeField]
+    private Transform transCamera;  // 适配屏幕的相机
 
     [SerializeField]
     private Transform transBegin;   // 开场视角
@@ -51,7 +55,7 @@ public class CameraAni : MonoBehaviour {
     {
         backPos = transform.position;
         backRot = transform.rotation;
-        move(Vector3.Lerp(backPos, target.position, 0.6f), backRot, time);
+        move(backPos + (target.position - transCamera.position) * 0.6f, backRot, time);
     }
 
     // 回到打牌视角

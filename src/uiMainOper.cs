@@ -52,8 +52,10 @@ public class uiMainOper : MonoBehaviour {
         Hide();
     }
 
+    // 准备即开始新的一局
     public void sm_ready_click()
     {
+        GameRun.Self.G_Init(true);
         GameMsg.Self.SendMsg_4_1(true);
         Hide();
     }

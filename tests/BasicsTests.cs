@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 2's jobs 1-8: the classes that need only the engine stand-in, as a scene would hold them.
+// Jobs 1-8: the classes that need only the engine stand-in, as a scene would hold them; the camera in the scene.
 public class BasicsTests
 {
     static T Add<T>(string name, Transform parent = null) where T : Component, new()
@@ -57,28 +57,6 @@ public class BasicsTests
     }
 
     [Fact]
-    public void DeskDataInitUndoesARound()
-    {
-        FrameLoop.Reset(typeof(GameString).Assembly);
-        DeskData d = new DeskData();
-        d.LaiziArr.Add(5);
-        d.CurrPlayerIndex = 2;
-        d.CurrOper = PaiOper.OPER_PENG;
-        d.JiaBeiVal[3] = 4;
-        d.HaveHupai[1] = true;
-        d.SaiziArr = new byte[] { 3, 4 };
-        d.CurrGameState = 3;
-        d.Init();
-        Assert.Empty(d.LaiziArr);
-        Assert.Equal(255, d.CurrPlayerIndex);
-        Assert.Equal(PaiOper.OPER_NULL, d.CurrOper);
-        Assert.Equal(new[] { 1, 1, 1, 1 }, d.JiaBeiVal);
-        Assert.DoesNotContain(true, d.HaveHupai);
-        Assert.Null(d.SaiziArr);
-        Assert.Equal((int)DeskOper.DESK_WAITZG, d.CurrGameState);
-    }
-
-    [Fact]
     public void FpsLabelAfterFrames()
     {
         FrameLoop.Reset(typeof(GameString).Assembly);
@@ -90,19 +68,28 @@ public class BasicsTests
     [Theory]
     [InlineData(800, 600, 1.94f, 1.7f)]  // 4:3 (height 600 counts as width 640)
     [InlineData(854, 480, 1.55f, 1.3f)]  // 16:9
-    public void CameraFitsTheScreen(int w, int h, float y, float size)
+    public void CameraFitsTheScreenAndKeepsItThroughTheDealAndAZoom(int w, int h, float y, float size)
     {
-        FrameLoop.Reset(typeof(GameString).Assembly);
         int w0 = Screen.width, h0 = Screen.height;
         Screen.width = w;
         Screen.height = h;
-        InitByScreenSize fit = Add<Camera>("cam").gameObject.AddComponent<InitByScreenSize>();
-        FrameLoop.Frame();
-        Screen.width = w0;
-        Screen.height = h0;
-        Assert.Equal(y, fit.transform.localPosition.y, 3);
-        Assert.Equal(size, fit.camera.orthographicSize, 3);
-        Assert.False(fit.enabled);
+        try
+        {
+            Tests.Scene.Build();
+            Tests.Scene.Deal(0, 10, 10, 10, 11, 12, 13, 19, 20, 21, 28, 28, 30, 31);
+        }
+        finally { Screen.width = w0; Screen.height = h0; }
+        FrameLoop.Run(7f);
+        Camera cam = SceneBuilder.Roots[2].GetComponentsInChildren<Camera>()[0];
+        Vector3 fitted = new Vector3(0f, y, -5f);
+        Assert.Equal(fitted, cam.transform.position);
+        Assert.Equal(size, cam.orthographicSize, 3);
+        GameRun.Self.G_Fanlaizi(12, new System.Collections.Generic.List<byte> { 13 }, new System.Collections.Generic.List<byte> { 12 });
+        FrameLoop.Run(1.5f);                                // zoomed on the turned tile
+        Vector3 tile = GameRun.Self.GetComponent<DeskPai>().LaiziPi.transform.position;
+        Assert.Equal(Vector3.Lerp(fitted, tile, 0.6f), cam.transform.position);
+        FrameLoop.Run(2f);
+        Assert.Equal(fitted, cam.transform.position);
     }
 
     [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 15-21: play at the table, through the frames the server sends and the player's clicks.
+    // Jobs 4 and 15-21: play at the table, through the frames the server sends and the player's clicks.
     public class PlayJobTests
     {
         readonly GameServer server = Scene.Build();
@@ -51,6 +51,20 @@ namespace Tests
         static void PressOption() { Press(uiGameOper.Self.transform.Find("objOper/OperBtn0").gameObject, "OnClick"); }
         static void Hover(byte val, bool over) { Mine(val).gameObject.SendMessage("OnHover", over); }
         static bool Active(Component panel, string path) { return panel.transform.Find(path).gameObject.activeInHierarchy; }
+
+        [Fact]
+        public void Job4_ReadyAfterAWonRoundStartsAFreshOne()
+        {
+            Deal(0, 10, 10, 10, 11, 12, 13, 19, 20, 21, 28, 28, 30, 31);
+            Scene.Send(2, 75, 3, 2, 0, 101, 0, 0, 0, 0);      // I double, then win
+            Op(0, PaiOper.OPER_HU, 31);
+            Press(uiMainOper.Self.gameObject, "sm_ready_click");
+            Assert.Equal(new byte[] { 20 }, Scene.Sent(4, 1).Fields);
+            Assert.Equal(new[] { 1, 1, 1, 1 }, GameRun.Self.currDeskData.JiaBeiVal);
+            Deal(0, 1, 1, 10, 11, 12, 19, 20, 21, 28, 29, 30, 33, 34);
+            Op(3, PaiOper.OPER_CHUPAI, 1);
+            Assert.Equal("碰 1", Options());
+        }
 
         [Fact]
         public void Job15_DiscardByClickingATileOnMyTurn()

@@ -196,7 +196,7 @@ public class RoundEndJobTests
         {
             menu.SendMessage("sm_3d_click");
             FrameLoop.Run(0.6f);
-            Assert.Equal(GameObject.Find(view).transform.position, GameObject.Find("Camera").transform.position);
+            Assert.Equal(GameObject.Find(view).transform.position, GameObject.Find("CameraRig").transform.position);
         }
 
         string shot = Path.Combine(Application.persistentDataPath, GameConfig.GameName + ".png");
