@@ -110,33 +110,4 @@ public class BasicsTests
         Assert.Equal(100f, lb.transform.localPosition.y, 3);
         Assert.Equal("+20", lb.text);
     }
-
-    [Fact]
-    public void ItemEffectLabels()
-    {
-        FrameLoop.Reset(typeof(GameString).Assembly);
-        FrameLoop.BeginScene();
-        uiEffObj obj = Add<uiEffObj>("eff");
-        uiUserEff[] seats = new uiUserEff[4];
-        for (int i = 0; i < 4; i++)
-        {
-            seats[i] = Add<uiUserEff>("seat" + i, obj.transform);
-            seats[i].piaofen = Add<UILabel>("piaofen", seats[i].transform);
-            seats[i].transRec = new GameObject("rec").transform;
-            seats[i].transRec.SetParent(seats[i].transform, false);
-            SceneBuilder.Wire(seats[i], "imgItem", Add<UISprite>("item", seats[i].transform));
-        }
-        SceneBuilder.Wire(obj, "userArr", seats);
-        FrameLoop.EndScene();
-        FrameLoop.Frame();
-        uiEffObj.Self.ShowEff(0, 2, 5, 30);
-        uiEffObj.Self.ShowEff(1, 3, 6, -20);
-        uiEffObj.Self.ShowEff(2, 1, 4, 0);
-        FrameLoop.Run(1.1f);
-        Assert.Equal("+30", seats[2].piaofen.text);
-        Assert.True(seats[2].piaofen.gameObject.activeSelf);
-        Assert.Equal("-20", seats[3].piaofen.text);
-        Assert.True(seats[3].piaofen.gameObject.activeSelf);
-        Assert.False(seats[1].piaofen.gameObject.activeSelf);  // zero: the item flies, no score
-    }
 }

@@ -36,9 +36,11 @@ namespace Tests
             Assert.Equal("禁言: p2", Text(UIFrmGameChat.Self, "txtNoChat"));
             Assert.True(Obj(uiEffObj.Self, "UserEffOpposite/imgItem").activeSelf);
             Item(5, 1, 102, 104, 50);
+            Item(6, 1, 104, 102, -20);
             FrameLoop.Run(1.1f);
             Assert.True(Obj(uiEffObj.Self, "UserEffLeft/piaofen").activeSelf);
             Assert.Equal("+50", Text(uiEffObj.Self, "UserEffLeft/piaofen"));
+            Assert.Equal("-20", Text(uiEffObj.Self, "UserEffRight/piaofen"));
         }
 
         [Fact]

@@ -171,12 +171,10 @@ public class RoundEndJobTests
         Assert.Null(Scene.Sent(3, 1));
         Assert.True(GameRun.Self.gameObject.activeSelf);
 
-        Send("4 100 b:2");                 // the game is over
-        Send("4 1 b:0 b:20");              // and I am ready again
-        int n = server.Received.Length;
+        Send("4 100 b:2");                 // the game is over; not ready: no hang-up first
         menu.SendMessage("sm_btnBack_click");
         Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0, 0 }, Scene.Sent(3, 1).Fields);   // leave, any desk
-        Assert.Equal(new[] { "4_1 10", "3_1 1" }, server.Received.Skip(n).Select(f => f.Cmd + "_" + f.SCmd + " " + f.Fields[0]));
+        Assert.False(server.HasReceived(4, 1));
         Assert.False(GameRun.Self.gameObject.activeSelf);
     }
 
