@@ -113,15 +113,9 @@ public class GameServer : IDisposable
         lock (log) return pending.Exists(f => f.Cmd == cmd && f.SCmd == scmd);
     }
 
-    /// <summary>Non-blocking: takes the first untaken (cmd, scmd) frame, or null.</summary>
-    public ClientFrame Take(byte cmd, byte scmd)
-    {
-        return WaitFor(cmd, scmd, 0);
-    }
-
     /// <summary>Blocks up to timeoutMs for an untaken (cmd, scmd) frame and takes it; null on timeout.
-    /// The client only sends while its frame loop runs, so pump frames and use Take from the
-    /// main thread instead when the send depends on the loop.</summary>
+    /// The client only sends while its frame loop runs, so pump frames from the main thread until
+    /// HasReceived says it is there when the send depends on the loop.</summary>
     public ClientFrame WaitFor(byte cmd, byte scmd, int timeoutMs)
     {
         DateTime end = DateTime.UtcNow.AddMilliseconds(timeoutMs);

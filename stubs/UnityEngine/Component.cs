@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (coroutines included).
 // Not Unity's code: written from what the project's scripts call.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -14,13 +13,9 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
         public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() where T : class { return owner.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
-        // The old shortcut properties the scripts still use.
+        // The old shortcut property the scripts still use.
         public Camera camera { get { return owner.GetComponent<Camera>(); } }
-        public Renderer renderer { get { return owner.GetComponent<Renderer>(); } }
     }
 
     public class Behaviour : Component
@@ -33,8 +28,8 @@ namespace UnityEngine
             {
                 if (isEnabled == value) return;
                 isEnabled = value;
-                if (this is MonoBehaviour mb && gameObject != null && gameObject.activeInHierarchy && mb.awoken)
-                    FrameLoop.Call(mb, value ? "OnEnable" : "OnDisable");
+                if (!value && this is MonoBehaviour mb && gameObject != null && gameObject.activeInHierarchy && mb.awoken)
+                    FrameLoop.Call(mb, "OnDisable");
             }
         }
     }
@@ -74,48 +69,37 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         private readonly MonoBehaviour owner;
-        private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        private readonly IEnumerator routine;
         internal bool done;
         internal int resumeFrame;
         internal float resumeTime;
         internal bool atEndOfFrame;
-        private Coroutine waitingOn;
         private WWW waitingWww;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
 
         internal bool Ready(bool endOfFrame)
         {
             if (done || endOfFrame != atEndOfFrame) return false;
-            if (waitingOn != null && !waitingOn.done) return false;
             if (waitingWww != null && !waitingWww.isDone) return false;
             return Time.frameCount >= resumeFrame && Time.time >= resumeTime - 1e-4f;
         }
 
         internal void Step()
         {
-            waitingOn = null;
             waitingWww = null;
             atEndOfFrame = false;
-            while (stack.Count > 0)
+            if (routine.MoveNext())
             {
-                IEnumerator top = stack.Peek();
-                if (!top.MoveNext())
-                {
-                    stack.Pop();
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator nested) { stack.Push(nested); continue; }
+                object y = routine.Current;
                 resumeFrame = Time.frameCount + 1;
                 resumeTime = 0f;
                 if (y is WaitForSeconds w) { resumeTime = Time.time + w.seconds; resumeFrame = Time.frameCount; }
                 else if (y is WaitForEndOfFrame) { atEndOfFrame = true; resumeFrame = Time.frameCount; }
-                else if (y is Coroutine c) waitingOn = c;
                 else if (y is WWW www) waitingWww = www;
                 return;
             }

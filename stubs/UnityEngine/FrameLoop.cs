@@ -1,7 +1,7 @@
 // Host-side part of the engine stand-in (not a Unity API): what the Unity player does around the
 // scripts. It loads a scene (Awake after the scene is built), then runs frames over simulated time:
-// Start before a behaviour's first Update, then FixedUpdate, Update, coroutines, LateUpdate, OnGUI
-// and end-of-frame coroutines, only for active, enabled behaviours.
+// Start before a behaviour's first Update, then FixedUpdate, Update, coroutines, OnGUI and
+// end-of-frame coroutines, only for active, enabled behaviours.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,7 +54,7 @@ namespace UnityEngine
 
         public static void BeginScene() { loading = true; }
 
-        /// <summary>Runs Awake (and OnEnable) for every active behaviour built since BeginScene.</summary>
+        /// <summary>Runs Awake for every active behaviour built since BeginScene.</summary>
         public static void EndScene()
         {
             loading = false;
@@ -89,7 +89,6 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "FixedUpdate");
             foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "Update");
             RunCoroutines(false);
-            foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "LateUpdate");
             GUI.labels.Clear();
             foreach (MonoBehaviour mb in Live()) if (mb.started) Call(mb, "OnGUI");
             Application.EndOfFrame();
@@ -135,7 +134,6 @@ namespace UnityEngine
                 if (!(c is MonoBehaviour mb)) continue;
                 if (loading) { if (!mb.awoken && !pendingAwake.Contains(mb)) pendingAwake.Add(mb); }
                 else if (!mb.awoken) Wake(mb);
-                else if (mb.enabled) Call(mb, "OnEnable");
             }
             for (int i = 0; i < go.transform.childCount; i++) Activated(go.transform.GetChild(i).gameObject);
         }
@@ -157,7 +155,6 @@ namespace UnityEngine
             if (mb.awoken) return;
             mb.awoken = true;
             Call(mb, "Awake");
-            if (mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
         }
 
         internal static void Call(MonoBehaviour mb, string name)

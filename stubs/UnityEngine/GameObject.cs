@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.GameObject): components, activation and SendMessage.
 // Not Unity's code: written from what the project's scripts call.
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -15,10 +14,8 @@ namespace UnityEngine
 
         public override string name { get { return goName; } set { goName = value; } }
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             goName = name;
@@ -53,10 +50,9 @@ namespace UnityEngine
             else if (was && !activeInHierarchy) FrameLoop.Deactivated(this);
         }
 
-        public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component, new()
         {
-            var c = (Component)Activator.CreateInstance(type);
+            var c = new T();
             c.Attach(this);
             components.Add(c);
             if (c is Behaviour b && activeInHierarchy) FrameLoop.Added(b);
@@ -65,11 +61,6 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class
         {
             foreach (Component c in components) if (c is T t) return t;
-            return null;
-        }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
         public T[] GetComponents<T>() where T : class

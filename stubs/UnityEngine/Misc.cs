@@ -30,5 +30,5 @@ namespace UnityEngine
         public static int height = 720;
     }
 
-    public enum RuntimePlatform { WindowsEditor, WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android }
 }

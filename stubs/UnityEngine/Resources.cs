@@ -11,18 +11,17 @@ namespace UnityEngine
         public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static Object Load(string path, Type type)
         {
             string name = Path.GetFileName(path);
-            if (type == typeof(TextAsset) || type == typeof(Object))
+            if (type == typeof(TextAsset))
             {
                 string dir = Path.Combine(Root, Path.GetDirectoryName(path) ?? string.Empty);
                 if (Directory.Exists(dir))
                     foreach (string f in Directory.GetFiles(dir, name + ".*"))
                         return new TextAsset(File.ReadAllBytes(f)) { name = name };
-                if (type == typeof(TextAsset)) return null;
+                return null;
             }
             if (type == typeof(AudioClip)) return new AudioClip { name = name };
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = name };
@@ -40,15 +39,12 @@ namespace UnityEngine
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
     }
 
-    public class Texture : Object
-    {
-        public int width, height;
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
         private byte[] data;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
         public bool LoadImage(byte[] bytes) { data = bytes; return true; }
         /// <summary>The picture's bytes; a blank one when nothing was loaded.</summary>
         public byte[] EncodeToPNG() { return data ?? Blank; }
@@ -56,10 +52,7 @@ namespace UnityEngine
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
     }
 
-    public class AudioClip : Object
-    {
-        public float length;
-    }
+    public class AudioClip : Object { }
 
     public class Material : Object
     {
@@ -69,7 +62,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material material = new Material();
     }
 
@@ -80,12 +72,9 @@ namespace UnityEngine
         public float orthographicSize = 5f;
     }
 
-    /// <summary>Plays clips: nothing is heard, the last clip played is kept.</summary>
+    /// <summary>Plays clips: nothing is heard.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip c) { clip = c; isPlaying = c != null; }
+        public void PlayOneShot(AudioClip c) { }
     }
 }

@@ -7,28 +7,25 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly Task task;
-        public string url { get; private set; }
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
         public bool isDone { get { return task.IsCompleted; } }
-        public string text { get { return bytes == null ? null : System.Text.Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture
         {
             get
             {
                 var t = new Texture2D(1, 1);
-                if (bytes != null) t.LoadImage(bytes);
+                t.LoadImage(bytes);
                 return t;
             }
         }
 
         public WWW(string url)
         {
-            this.url = url;
             task = Task.Run(async () =>
             {
                 try
@@ -39,6 +36,5 @@ namespace UnityEngine
                 catch (Exception e) { error = e.Message; }
             });
         }
-        public void Dispose() { }
     }
 }
