@@ -94,7 +94,7 @@ public class MessageLogic
         event_DecodeMsg_2_11?.Invoke(ret, opt, info, desc);
     }
 
-    // 使用道具：3 加倍记到使用者，4 禁言记到目标
+    // 使用道具：3 加倍，4 禁言，由 GameRun 的事件处理
     static void DecodeMsg_2_75(MessageDate msg)
     {
         int itemid = msg.ReadInt32();
@@ -106,12 +106,6 @@ public class MessageLogic
         int coinval = msg.ReadInt32();
         int len = msg.ReadInt32();
         string desc = msg.ReadString(len, Encoding.UTF8);
-        Player user = Desk.GetPlayerByID(use_uid);
-        Player target = Desk.GetPlayerByID(usetarget_uid);
-        if (itemid == 3 && user != null)
-            user.JiabeiNum = num;
-        if (itemid == 4 && target != null)
-            target.JinYan = 1;
         event_DecodeMsg_2_75?.Invoke(itemid, num, effictid, use_uid, usetarget_uid, cointype, coinval, len, desc);
     }
 

@@ -17,12 +17,12 @@ public class UIFrmBase : MonoBehaviour
         get { return Screen.height; }
     }
 
-    public virtual void Show()
+    public void Show()
     {
         gameObject.SetActive(true);
     }
 
-    public virtual void Hide()
+    public void Hide()
     {
         gameObject.SetActive(false);
     }
