@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 
 /// <summary>
 /// Rules for the local seat: keeps the hand, its pongs, the laizi and gang tiles and every tile seen on
@@ -94,7 +93,21 @@ public class MJHelper
     // 还有几张没看到
     public int GetDeskNoShow(byte val)
     {
-        return 4 - seen[val] - hand.Count(t => t == val);
+        return 4 - seen[val] - InHand(val);
+    }
+    // 手里有几张
+    private int InHand(byte val)
+    {
+        int n = 0;
+        foreach (byte t in hand) if (t == val) n++;
+        return n;
+    }
+    // 手里的每种牌各一张, 按先后
+    private List<byte> Kinds()
+    {
+        List<byte> ret = new List<byte>();
+        foreach (byte t in hand) if (!ret.Contains(t)) ret.Add(t);
+        return ret;
     }
     // 该操作从手里拿出的牌
     private static List<byte> FromHand(PaiOper oper, byte pai)
@@ -137,9 +150,9 @@ public class MJHelper
         CurrOper = new List<PlayerOper>();
         if (left > 0)
         {
-            foreach (byte t in hand.Distinct())
+            foreach (byte t in Kinds())
             {
-                if (hand.Count(v => v == t) == 4) Add(PaiOper.OPER_AGANG, t);
+                if (InHand(t) == 4) Add(PaiOper.OPER_AGANG, t);
                 if (pengs.Contains(t)) Add(PaiOper.OPER_BGANG, t);
                 if (gang.Contains(t)) Add(PaiOper.OPER_PIZI, t);
                 if (laizi.Contains(t)) Add(PaiOper.OPER_LAIZIG, t);
@@ -169,7 +182,7 @@ public class MJHelper
                 }
             }
         }
-        int n = hand.Count(t => t == pai);
+        int n = InHand(pai);
         if (n >= 2) Add(PaiOper.OPER_PENG, pai);
         if (n >= 3 && left > 0) Add(PaiOper.OPER_MGANG, pai);
         CheckHu(pai, false);
@@ -212,7 +225,7 @@ public class MJHelper
     private Dictionary<byte, List<byte>> Ting()
     {
         Dictionary<byte, List<byte>> dic = new Dictionary<byte, List<byte>>();
-        foreach (byte d in hand.Distinct())
+        foreach (byte d in Kinds())
         {
             List<byte> rest = new List<byte>(hand);
             rest.Remove(d);
@@ -237,7 +250,9 @@ public class MJHelper
         {
             if (laizi.Contains(t)) w++; else c[t]++;
         }
-        if (pais.Count == 14 && c.Sum(n => n % 2) <= w) return true;
+        int odd = 0;
+        foreach (int n in c) odd += n % 2;
+        if (pais.Count == 14 && odd <= w) return true;
         for (int i = 1; i < 37; i++)
         {
             int use = System.Math.Min(c[i], 2);
@@ -267,8 +282,9 @@ public class MJHelper
         {
             if (!IsRunStart(s)) continue;
             byte[] run = Run(s);
-            if (!run.Contains((byte)i)) continue;
-            List<byte> took = run.Where(t => c[t] > 0).ToList();
+            if (System.Array.IndexOf(run, (byte)i) < 0) continue;
+            List<byte> took = new List<byte>();
+            foreach (byte t in run) if (c[t] > 0) took.Add(t);
             foreach (byte t in took) c[t]--;
             bool ok = 3 - took.Count <= w && Sets(c, w - 3 + took.Count);
             foreach (byte t in took) c[t]++;

@@ -75,9 +75,11 @@ public class MessageLogic
         else if (msg.MessageCmd == 3 && msg.MessageSCmd == 4)
         {
             int type = msg.ReadByte();
-            event_Desk?.Invoke(type, ReadDesc(msg));
+            if (event_Desk != null)
+                event_Desk(type, ReadDesc(msg));
         }
-        event_MessageArrivaled?.Invoke(msg);
+        if (event_MessageArrivaled != null)
+            event_MessageArrivaled(msg);
     }
 
     // 换房间：ret 1 且 opt 2 表示换房成功
@@ -91,7 +93,8 @@ public class MessageLogic
         string desc = ReadDesc(msg);
         if (ret == 1 && opt == 2)
             Room.currRoomInfo = info;
-        event_DecodeMsg_2_11?.Invoke(ret, opt, info, desc);
+        if (event_DecodeMsg_2_11 != null)
+            event_DecodeMsg_2_11(ret, opt, info, desc);
     }
 
     // 使用道具：3 加倍，4 禁言，由 GameRun 的事件处理
@@ -106,7 +109,8 @@ public class MessageLogic
         int coinval = msg.ReadInt32();
         int len = msg.ReadInt32();
         string desc = msg.ReadString(len, Encoding.UTF8);
-        event_DecodeMsg_2_75?.Invoke(itemid, num, effictid, use_uid, usetarget_uid, cointype, coinval, len, desc);
+        if (event_DecodeMsg_2_75 != null)
+            event_DecodeMsg_2_75(itemid, num, effictid, use_uid, usetarget_uid, cointype, coinval, len, desc);
     }
 
     // 桌子快照：整桌重置，每个座位都通知一次
@@ -124,7 +128,10 @@ public class MessageLogic
             Desk.Players[p.PlayerIndex] = p;
         }
         foreach (Player p in Desk.Players)
-            event_DeskPlayerChangeInfo?.Invoke(p, 0);
+        {
+            if (event_DeskPlayerChangeInfo != null)
+                event_DeskPlayerChangeInfo(p, 0);
+        }
     }
 
     // 玩家变化：0 进入/信息变化，20 返回，21 离开（座位清空，事件带离开的玩家）
@@ -133,7 +140,8 @@ public class MessageLogic
         byte type = msg.ReadByte();
         Player p = ReadPlayer(msg);
         Desk.Players[p.PlayerIndex] = type == 21 ? new Player { PlayerIndex = p.PlayerIndex } : p;
-        event_DeskPlayerChangeInfo?.Invoke(p, type);
+        if (event_DeskPlayerChangeInfo != null)
+            event_DeskPlayerChangeInfo(p, type);
     }
 
     static Player ReadPlayer(MessageDate msg)

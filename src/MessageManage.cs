@@ -21,7 +21,7 @@ namespace info.soldavo.anqing.mj
             arrived = new ConcurrentQueue<MessageDate>();
             NetworkStream stream = client.GetStream();
             ConcurrentQueue<MessageDate> queue = arrived;
-            Thread reader = new Thread(() => Read(stream, queue));
+            Thread reader = new Thread(delegate() { Read(stream, queue); });
             reader.IsBackground = true;
             reader.Start();
         }
