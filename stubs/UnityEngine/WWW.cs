@@ -1,7 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine.WWW): fetches a URL (http, https or file) in the
-// background; a coroutine that yields it resumes when it is done.
+// Stand-in for the Unity engine (UnityEngine.WWW): fetches an http URL in the background; a
+// coroutine that yields it resumes when it is done.
 using System;
-using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -28,11 +27,7 @@ namespace UnityEngine
         {
             task = Task.Run(async () =>
             {
-                try
-                {
-                    var uri = new Uri(url);
-                    bytes = uri.IsFile ? File.ReadAllBytes(uri.LocalPath) : await http.GetByteArrayAsync(uri);
-                }
+                try { bytes = await http.GetByteArrayAsync(url); }
                 catch (Exception e) { error = e.Message; }
             });
         }
