@@ -43,7 +43,7 @@ public static class Program
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 Console.WriteLine("> " + line);
                 Play(server, line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
-                Thread.Sleep(20);
+                server.WaitIdle();
                 GameServer.ClientFrame[] sent = server.Received;
                 for (; seen < sent.Length; seen++) Console.WriteLine("  client " + Decode(sent[seen]));
                 PrintTable();

@@ -18,6 +18,7 @@ namespace info.soldavo.anqing.mj
         void Start()
         {
             client = new TcpClient(GameConfig.ServerIP, GameConfig.ServerPort);
+            client.NoDelay = true;     // 帧小而频繁，发出即送，不等合包
             arrived = new ConcurrentQueue<MessageDate>();
             NetworkStream stream = client.GetStream();
             ConcurrentQueue<MessageDate> queue = arrived;

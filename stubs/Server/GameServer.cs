@@ -24,6 +24,7 @@ public class GameServer : IDisposable
     private TcpClient client;
     private readonly List<ClientFrame> log = new List<ClientFrame>();      // every frame, kept
     private readonly List<ClientFrame> pending = new List<ClientFrame>();  // not yet taken
+    private bool reading;                                                   // a frame half read
 
     /// <summary>Listens on 127.0.0.1; port 0 picks a free one, see Port.</summary>
     public GameServer(int port = 0)
@@ -50,6 +51,8 @@ public class GameServer : IDisposable
             byte[] head = new byte[2];
             while (true)
             {
+                client.Client.Poll(-1, SelectMode.SelectRead);
+                lock (log) reading = true;
                 stream.ReadExactly(head, 0, 2);
                 byte[] body = new byte[head[0] | head[1] << 8];
                 stream.ReadExactly(body, 0, body.Length);
@@ -58,6 +61,7 @@ public class GameServer : IDisposable
                 {
                     log.Add(f);
                     pending.Add(f);
+                    reading = false;
                     Monitor.PulseAll(log);
                 }
             }
@@ -105,6 +109,16 @@ public class GameServer : IDisposable
             throw new InvalidOperationException("no client connected");
         byte[] frame = Build(cmd, scmd, fields);
         client.GetStream().Write(frame, 0, frame.Length);
+    }
+
+    /// <summary>Blocks until every byte the client has sent so far is read and recorded.</summary>
+    public void WaitIdle()
+    {
+        while (true)
+        {
+            lock (log) if (!reading && client.Available == 0) return;
+            Thread.Sleep(1);
+        }
     }
 
     /// <summary>Non-blocking: has a (cmd, scmd) frame arrived that is not taken yet?</summary>
