@@ -22,7 +22,7 @@ namespace UnityEngine
         /// fields of the given assemblies their first values again, as a fresh domain would.</summary>
         public static void Reset(params Assembly[] domain)
         {
-            foreach (GameObject go in objects.ToArray()) if (!go.destroyed && go.transform.parent == null) go.DestroyTree();
+            foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) go.DestroyTree();
             objects.Clear();
             pendingAwake.Clear();
             loading = false;
@@ -59,7 +59,7 @@ namespace UnityEngine
         {
             loading = false;
             foreach (MonoBehaviour mb in pendingAwake.ToArray())
-                if (!mb.destroyed && !mb.gameObject.isAsset && mb.gameObject.activeInHierarchy) Wake(mb);
+                if (!mb.gameObject.isAsset && mb.gameObject.activeInHierarchy) Wake(mb);
             pendingAwake.Clear();
         }
 
@@ -100,7 +100,7 @@ namespace UnityEngine
             var list = new List<MonoBehaviour>();
             foreach (GameObject go in objects.ToArray())
             {
-                if (go.destroyed || !go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.components.ToArray())
                     if (c is MonoBehaviour mb && mb.enabled && mb.awoken) list.Add(mb);
             }
@@ -111,7 +111,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray())
             {
-                if (go.destroyed || !go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.components.ToArray())
                     if (c is MonoBehaviour mb)
                         foreach (Coroutine co in mb.coroutines.ToArray())

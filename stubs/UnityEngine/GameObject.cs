@@ -104,7 +104,6 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); FrameLoop.Call(mb, "OnDestroy"); }
             components.Remove(c);
-            c.destroyed = true;
         }
 
         internal void DestroyTree()
@@ -113,8 +112,6 @@ namespace UnityEngine
             foreach (Component c in components.ToArray()) if (!(c is Transform)) RemoveComponent(c);
             transform.parent = null;
             FrameLoop.objects.Remove(this);
-            transform.destroyed = true;
-            destroyed = true;
         }
 
         internal GameObject CloneTree(Transform parent, Dictionary<Object, Object> map)

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class Object
     {
-        internal bool destroyed;
         private string objName;
 
         public virtual string name
