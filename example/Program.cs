@@ -150,15 +150,18 @@ public static class Program
     static void PrintTable()
     {
         GameObject table = GameRun.Self.gameObject;
-        for (byte p = 0; p < 4 && table.activeSelf; p++)
+        if (table.activeSelf)
         {
-            List<string> hand = VisibleTiles(table.GetComponent<HandsPai>(), p).ConvertAll(mj =>
-                mj.PaiVal == 0 || (p != 0 && !mj.GetComponent<Animation>().IsPlaying(MjAni.mjDaopai.ToString())) ? "?" : mj.PaiVal.ToString());
-            Console.WriteLine("  {0,-8} hand [{1}] discards [{2}] sets [{3}] flowers [{4}]", Seats[p], string.Join(" ", hand),
-                Tiles(table.GetComponent<DachuPai>().GetPlayerPai(p)), Tiles(table.GetComponent<CpgPai>().GetPlayerPai(p)),
-                Tiles(table.GetComponent<BuhuaPai>().GetPlayerPai(p)));
+            for (byte p = 0; p < 4; p++)
+            {
+                List<string> hand = VisibleTiles(table.GetComponent<HandsPai>(), p).ConvertAll(mj =>
+                    mj.PaiVal == 0 || (p != 0 && !mj.GetComponent<Animation>().IsPlaying(MjAni.mjDaopai.ToString())) ? "?" : mj.PaiVal.ToString());
+                Console.WriteLine("  {0,-8} hand [{1}] discards [{2}] sets [{3}] flowers [{4}]", Seats[p], string.Join(" ", hand),
+                    Tiles(table.GetComponent<DachuPai>().GetPlayerPai(p)), Tiles(table.GetComponent<CpgPai>().GetPlayerPai(p)),
+                    Tiles(table.GetComponent<BuhuaPai>().GetPlayerPai(p)));
+            }
+            Console.WriteLine("  wall {0}", Visible(table.GetComponent<DeskPai>(), -1).Count);
         }
-        if (table.activeSelf) Console.WriteLine("  wall {0}", Visible(table.GetComponent<DeskPai>(), -1).Count);
         foreach (GameObject root in SceneBuilder.Roots) if (root.activeSelf) PrintLabels(root.transform, root.name);
     }
 
