@@ -73,13 +73,13 @@ public class DachuPai : PaiArr {
 	}
 	/// <summary>
 	/// The given seat's last discard is left out of the grid and shown as the current discard, so
-	/// its index stops one short until Chupai places it; that seat has at least one discard.
+	/// its index stops one short until Chupai places it; a seat with no discards shows none.
 	/// </summary>
 	public void ReConncet(List<byte>[] DacPai,byte player)
 	{
 		for(int p=0;p<4;p++)
 		{
-			if(player==p)
+			if(player==p && DacPai[p].Count>0)
 			{
 				DachuIndex[p]=(byte)(DacPai[p].Count-1);
 				for(int i=0;i<DacPai[p].Count-1;i++)

@@ -250,10 +250,12 @@ public class DeskPai : PaiArr
 	}
 	System.Collections.IEnumerator FenLeftPai(List<byte> DeskPai)
 	{
-		int leng = PaiIndex.Count;
+		// The slots are taken as they stand now, so tiles drawn meanwhile shift nothing.
+		List<int> slots = new List<int>(PaiIndex);
+		int leng = slots.Count;
 		for(int i=0;i<leng;i++)
 		{
-			AllPai[PaiIndex[i]].PaiVal = DeskPai[i];
+			AllPai[slots[i]].PaiVal = DeskPai[i];
 
 			yield return 1;
 		}

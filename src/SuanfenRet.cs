@@ -192,7 +192,7 @@ public class SuanfenRet
 				
 				if(b_qianggang){
 					if(i ==0){
-						isgangshangkai =true;
+						isqianggang =true;
 					}
 					shuju[i,2] = GameString.cnString.Hu_QiangGang;
 					shuju[i,3] = string.Empty;

@@ -295,6 +295,9 @@ public class uiBtnFunction : MonoBehaviour {
         transOther.SetActive(false);
         isOnclick = true;
         shotName = GameConfig.GameName + ".png";
+        // An earlier picture is removed first, so the wait below ends only when this one is written.
+        if (System.IO.File.Exists(Application.persistentDataPath + "/" + shotName))
+            System.IO.File.Delete(Application.persistentDataPath + "/" + shotName);
         Application.CaptureScreenshot(shotName);
         // The capture happens at the end of the frame, so the share icon stays visible in it until
         // this wait ends.

@@ -86,8 +86,8 @@ public class uiDaojishi : MonoBehaviour {
 
     public void ShowOperAddTime(float tm)
     {
-        // Extra time is only added while no countdown is running.
-        if (!flgAni)
+        // Extra time is only added while a countdown is running.
+        if (flgAni)
         {
             expAniTime += tm;
         }

@@ -251,15 +251,6 @@ public class uiFenFrm : MonoBehaviour {
                 yield return new WaitForSeconds(anitime);
             }
         }
-
-        for (i = 0; i < 4; i++)
-        {
-            if (ret.fengdingLv[i] > 0 && ret.hujiabianhao != i)
-            {
-                itemArr[i].ShowFengding(ret.fengdingLv[i]);
-                yield return new WaitForSeconds(anitime);
-            }
-        }
         
         for (i = 0; i < 4; i++)
         {

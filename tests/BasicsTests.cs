@@ -44,15 +44,16 @@ public class BasicsTests
         FrameLoop.Reset(typeof(GameString).Assembly);
         GameString.Init();
         SuanfenRet sf = new SuanfenRet();
-        sf.hujiabianhao = 1;
-        sf.yinqianfenshu[1] = 30;
-        sf.gangyingfenshu[1] = 5;
+        sf.hujiabianhao = 0;                  // I win
+        sf.yinqianfenshu[0] = 30;
+        sf.gangyingfenshu[0] = 5;
         sf.userpaiinfo[2] = 2;
         sf.shuqianfenshu[2] = -30;
         sf.gangshufenshu[2] = -5;
         sf.Init(1, 2, "16");  // menqing, robbing a kong
         string[] Row(int i) { string[] r = new string[8]; for (int c = 0; c < 8; c++) r[c] = sf.shuju[i, c]; return r; }
-        Assert.Equal(new[] { "门清", "x2", "抢杠胡", "", "16", "+30", "杠钱合计", "+5" }, Row(1));
+        Assert.Equal(new[] { "门清", "x2", "抢杠胡", "", "16", "+30", "杠钱合计", "+5" }, Row(0));
+        Assert.True(sf.isqianggang && !sf.isgangshangkai);     // my win is flagged as a robbed kong
         Assert.Equal(new[] { "", "", "被抢杠", "", "", "-30", "杠钱合计", "-5" }, Row(2));
     }
 

@@ -222,6 +222,9 @@ namespace Tests
             Draw(0, 7);
             FrameLoop.Run(2f);
             Assert.Null(server.WaitFor(4, 21, 200));
+            uiDaojishi.Self.ShowOperAddTime(10f);               // the running 8 s countdown gets 10 s more
+            FrameLoop.Run(6f);
+            Assert.Null(server.WaitFor(4, 21, 200));
         }
     }
 }

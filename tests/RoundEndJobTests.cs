@@ -113,12 +113,12 @@ public class RoundEndJobTests
 
     // 4_60: count; per seat site, hand count, bought, bonus; my hand as (tile, count); dice(4); 4 unused;
     // per site 0-3 (win tile, way); records [oper, site, tile, 0]; waitfor, tiles left, dealer, caifu, last tile, base.
-    static string Reconnect(int waitfor, int mine, string myTens)
+    static string Reconnect(int waitfor, int mine, string myTens,
+        string records = "b:7 b:1 b:3 b:5 b:0 b:1 b:0 b:31 b:0 b:5 b:1 b:28 b:0 b:5 b:2 b:28 b:0 b:5 b:2 b:28 b:0 b:1 b:2 b:6 b:0 b:1 b:3 b:7 b:0")
     {
         return "4 60 b:4 b:0 b:" + mine + " b:1 b:1 b:1 b:13 b:0 b:0 b:2 b:10 b:1 b:2 b:3 b:13 b:0 b:0 b:10 " + myTens
             + " b:11 b:1 b:12 b:1 b:13 b:1 b:19 b:1 b:20 b:1 b:21 b:1 b:29 b:2 b:30 b:1 b:32 b:1 b:3 b:4 b:0 b:0" + string.Concat(Enumerable.Repeat(" b:0", 12))
-            + " b:7 b:1 b:3 b:5 b:0 b:1 b:0 b:31 b:0 b:5 b:1 b:28 b:0 b:5 b:2 b:28 b:0 b:5 b:2 b:28 b:0 b:1 b:2 b:6 b:0 b:1 b:3 b:7 b:0"
-            + " b:" + waitfor + " b:70 b:3 i:2 b:10 i:10";
+            + " " + records + " b:" + waitfor + " b:70 b:3 i:2 b:10 i:10";
     }
 
     [Fact]
@@ -141,6 +141,14 @@ public class RoundEndJobTests
         Send(Reconnect(2, 13, "b:3"));    // LEFT's 7 waits for answers: pass at once
         Assert.Equal(new byte[] { 0, (byte)PaiOper.OPER_GUO, 0, 0 }, Scene.Sent(4, 21).Fields);
         Assert.Equal("5 7", string.Join(" ", Scene.Shown(Table<DachuPai>().GetPlayerPai(3))));    // 7 the current discard
+
+        server = Scene.Build();
+        Scene.Seat();
+        // OPPOSITE ponged 28 and discarded 6, which RIGHT ponged; OPPOSITE's added kong of 28 waits for answers.
+        Send(Reconnect(2, 13, "b:3", "b:9 b:1 b:0 b:31 b:0 b:5 b:1 b:28 b:0 b:5 b:2 b:28 b:0 b:5 b:2 b:28 b:0 b:5 b:2 b:6 b:0"
+            + " b:5 b:3 b:6 b:0 b:5 b:3 b:6 b:0 b:1 b:3 b:7 b:0 b:7 b:2 b:28 b:0"));
+        Assert.Equal(new byte[] { 0, (byte)PaiOper.OPER_GUO, 0, 0 }, Scene.Sent(4, 21).Fields);
+        Assert.Empty(Scene.Shown(Table<DachuPai>().GetPlayerPai(2)));
     }
 
     [Fact]
@@ -198,11 +206,14 @@ public class RoundEndJobTests
         }
 
         string shot = Path.Combine(Application.persistentDataPath, GameConfig.GameName + ".png");
-        File.Delete(shot);
-        menu.SendMessage("sm_pic_click");
-        Assert.False(other.gameObject.activeSelf);        // the menu stays out of the picture
-        FrameLoop.Run(0.3f);
-        Assert.True(File.Exists(shot) && other.gameObject.activeSelf);
+        for (int n = 0; n < 2; n++)                       // the second finds the first's picture
+        {
+            menu.SendMessage("sm_pic_click");
+            Assert.False(other.gameObject.activeSelf);    // the menu stays out of the picture
+            Assert.False(File.Exists(shot));              // and an old picture is not taken for it
+            FrameLoop.Run(0.3f);
+            Assert.True(File.Exists(shot) && other.gameObject.activeSelf);
+        }
     }
 
     [Fact]
