@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-8: the classes that need only the engine stand-in, as a scene would hold them; the camera in the scene.
+// The classes that need only the engine stand-in, as a scene would hold them; the camera in the scene.
 public class BasicsTests
 {
     static T Add<T>(string name, Transform parent = null) where T : Component, new()

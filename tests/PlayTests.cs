@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs 4 and 15-21: play at the table, through the frames the server sends and the player's clicks.
-    public class PlayJobTests
+    // Play at the table, through the frames the server sends and the player's clicks.
+    public class PlayTests
     {
         readonly GameServer server = Scene.Build();
 
@@ -53,7 +53,7 @@ namespace Tests
         static bool Active(Component panel, string path) { return panel.transform.Find(path).gameObject.activeInHierarchy; }
 
         [Fact]
-        public void Job4_ReadyAfterAWonRoundStartsAFreshOne()
+        public void ReadyAfterAWonRoundStartsAFreshOne()
         {
             Deal(0, 10, 10, 10, 11, 12, 13, 19, 20, 21, 28, 28, 30, 31);
             Scene.Send(2, 75, 3, 2, 0, 101, 0, 0, 0, 0);      // I double, then win
@@ -67,7 +67,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job15_DiscardByClickingATileOnMyTurn()
+        public void DiscardByClickingATileOnMyTurn()
         {
             Deal(2, 10, 12, 14, 16, 18, 19, 21, 23, 25, 27, 28, 30, 32);
             Draw(2, 5);                                         // no option: nothing sent
@@ -82,7 +82,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job16_HoverTintsTheSameTileOnTheTableAndTingPreviewShowsWaits()
+        public void HoverTintsTheSameTileOnTheTableAndTingPreviewShowsWaits()
         {
             Deal(0, 10, 11, 12, 19, 20, 21, 28, 29, 30, 1, 1, 33, 33);
             Op(2, PaiOper.OPER_CHUPAI, 10);
@@ -110,7 +110,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job17_OthersOperationsShowOnTheTable()
+        public void OthersOperationsShowOnTheTable()
         {
             Deal(0, 10, 12, 14, 16, 18, 19, 21, 23, 25, 27, 28, 30, 32);   // claims nothing
             Op(2, PaiOper.OPER_CHUPAI, 5);
@@ -141,7 +141,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job18_PongOfferedPressedAndSentPassSentAtOnce()
+        public void PongOfferedPressedAndSentPassSentAtOnce()
         {
             Deal(0, 10, 10, 10, 11, 12, 13, 19, 20, 21, 28, 28, 30, 31);
             Op(2, PaiOper.OPER_CHUPAI, 5);                     // nothing fits
@@ -163,7 +163,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job19_SelfDrawnWinIsAskedAndOfferedOnlyWithAScore()
+        public void SelfDrawnWinIsAskedAndOfferedOnlyWithAScore()
         {
             Deal(0, 10, 11, 12, 19, 19, 19, 28, 29, 30, 5, 6, 7, 33);
             Draw(0, 33);
@@ -177,7 +177,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job20_RobbingAKongAndWinningOnTheLastTile()
+        public void RobbingAKongAndWinningOnTheLastTile()
         {
             Deal(0, 10, 11, 12, 19, 19, 19, 5, 6, 7, 33, 33, 29, 30);   // waits on 28 and 31
             Op(2, PaiOper.OPER_CHUPAI, 31);
@@ -201,7 +201,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job21_CountdownExpiryThenHostedModeAfterTwoMisses()
+        public void CountdownExpiryThenHostedModeAfterTwoMisses()
         {
             Deal(0, 10, 10, 10, 11, 12, 13, 19, 20, 21, 28, 28, 30, 31);
             Op(3, PaiOper.OPER_CHUPAI, 28);                    // a pong offered and missed: passed

@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Tests;
 
-// Jobs 22-30 (round end, reveal, reconnect, laizi, menu, top-up, advert) through the scene and server frames.
-public class RoundEndJobTests
+// Round end, reveal, reconnect, laizi, menu, top-up and advert, through the scene and server frames.
+public class RoundEndTests
 {
     GameServer server = Scene.Build();
 

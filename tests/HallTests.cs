@@ -6,10 +6,10 @@ using Xunit;
 
 namespace Tests
 {
-    // DESIGN.md jobs 8-14 and 26, through the scene and the server's frames.
-    public class HallJobTests
+    // Hall messages, the deal, the stake and the draw, through the scene and the server's frames.
+    public class HallTests
     {
-        public HallJobTests() { Scene.Build(); }
+        public HallTests() { Scene.Build(); }
 
         static GameObject Obj(Component root, string path) { return root.transform.Find(path).gameObject; }
         static string Text(Component root, string path) { return Obj(root, path).GetComponent<UILabel>().text; }
@@ -24,7 +24,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job8_ItemEffectDoublingAndMuting()
+        public void ItemEffectDoublingAndMuting()
         {
             Scene.Seat(0);
             Item(3, 2, 102, 0, 0);
@@ -44,7 +44,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job9_PlayersShownOneLeavesRoomChangeHidesPanels()
+        public void PlayersShownOneLeavesRoomChangeHidesPanels()
         {
             Scene.Seat(0, 1, 4321);
             Assert.Equal("p1", Text(uiUserinfo.Self, "UserRight/txtNick"));
@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_ReadyBothWaysAndDeskEvents()
+        public void ReadyBothWaysAndDeskEvents()
         {
             Scene.Seat(2, 1, 4321);
             GameObject ready = Obj(uiMainOper.Self, "btnReady"), tips = UIManage.Self.GetFrm<UIFrmTips>().gameObject;
@@ -90,7 +90,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_BuyInAndBonusPointsRoundTrip()
+        public void BuyInAndBonusPointsRoundTrip()
         {
             Scene.Seat(0);
             UIShanghuopiaofen sh = UIShanghuopiaofen.Self;
@@ -124,7 +124,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12_DealThirteenTilesSentBackThenSorted()
+        public void DealThirteenTilesSentBackThenSorted()
         {
             byte[] given = { 31, 10, 28, 19, 12, 10, 21, 13, 28, 20, 11, 30, 10 };
             Assert.Equal(new byte[] { 1 }, Scene.Deal(1, given));     // my site id, not my index
@@ -137,7 +137,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13_StakeShownAfterItsAnimation()
+        public void StakeShownAfterItsAnimation()
         {
             Scene.Seat(0);
             Scene.Send(4, 12, 2, 10, 0, 0);
@@ -151,7 +151,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job14_MyDrawFillsSlot0OffersKongAndCountsDown()
+        public void MyDrawFillsSlot0OffersKongAndCountsDown()
         {
             Scene.Deal(0, 10, 10, 10, 11, 12, 13, 19, 20, 21, 28, 28, 30, 31);
             FrameLoop.Run(1.1f);
@@ -168,7 +168,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job26_Msg4_8And4_48ReadInStep()
+        public void Msg4_8And4_48ReadInStep()
         {
             Scene.Seat(0);
             var got = new List<MessageDate>();
