@@ -226,7 +226,7 @@ public class GameMsg : MonoBehaviour
 				//设置上活button
 				UIShanghuopiaofen.Self.objShanghuo.SetActive(true);
 				//自动处理
-				uiDaojishi.Self.ShowOper((byte)4,5f);
+				uiDaojishi.Self.ShowOper(4,5f);
 			}break;
 		case 1:
 			{
@@ -253,7 +253,7 @@ public class GameMsg : MonoBehaviour
 				}
 				//显示飘分界面
 				UIShanghuopiaofen.Self.objPiaofen.SetActive(true);
-				uiDaojishi.Self.ShowOper((byte)5,5f);
+				uiDaojishi.Self.ShowOper(5,5f);
 			}break;
 		case 3:
 			{
@@ -499,7 +499,7 @@ public class GameMsg : MonoBehaviour
 			//判断破产
 			long moneyTotal=Desk.Players[playesIndex].m_Coin0;
 
-			long limitMoney=Room.GetRoomTypeByRoomIndex(Room.currRoomInfo.roomIndex).LimitCoin[(int)Room.currRoomInfo.coinType].limitMin;
+			long limitMoney=Room.GetRoomTypeByRoomIndex(Room.currRoomInfo.roomIndex).LimitCoin[Room.currRoomInfo.coinType].limitMin;
 
 			// A player whose coins plus this round's result fall below the room's minimum is
 			// flagged.

@@ -201,12 +201,12 @@ public class GameRun : MonoBehaviour
                 break;
             case 5:
                 {
-                    uiEffObj.Self.ShowEff(userIndex, targetIndex, itemid, (int)coinval);
+                    uiEffObj.Self.ShowEff(userIndex, targetIndex, itemid, coinval);
                 }
                 break;
             case 6:
                 {
-                    uiEffObj.Self.ShowEff(userIndex, targetIndex, itemid, (int)coinval);
+                    uiEffObj.Self.ShowEff(userIndex, targetIndex, itemid, coinval);
                 }
                 break;
             default:

@@ -248,10 +248,10 @@ public class HandsPai : PaiArr {
 			// 1.
 			if(playerIndex == (byte)SeatIndex.MINE){
 				if(val < 5){
-					FindAndHide((byte)(val), playerIndex);
+					FindAndHide(val, playerIndex);
 					FindAndHide((byte)((val + 1) % 4 + 1), playerIndex);
 				}else{
-					FindAndHide((byte)(val), playerIndex);
+					FindAndHide(val, playerIndex);
 					FindAndHide((byte)(val + 2), playerIndex);
 				}
 			}else{
@@ -262,10 +262,10 @@ public class HandsPai : PaiArr {
 			if(playerIndex == (byte)SeatIndex.MINE){
 				// Hides val and the next value, so val 4 hides 4 and 1.
 				if(val < 5){
-					FindAndHide((byte)(val), playerIndex);
+					FindAndHide(val, playerIndex);
 					FindAndHide((byte)(val % 4 + 1), playerIndex);
 				}else{
-					FindAndHide((byte)(val), playerIndex);
+					FindAndHide(val, playerIndex);
 					FindAndHide((byte)(val + 1), playerIndex);
 				}
 			}else{
@@ -364,35 +364,35 @@ public class HandsPai : PaiArr {
 			break;
 		case PaiOper.OPER_CHI_M:
 			if(val < 5){
-				FindpaiChangecol((byte)(val));
+				FindpaiChangecol(val);
 				FindpaiChangecol((byte)((val + 1) % 4 + 1));
 			}else{
-				FindpaiChangecol((byte)(val));
+				FindpaiChangecol(val);
 				FindpaiChangecol((byte)(val + 2));
 			}
 			break;
 		case PaiOper.OPER_CHI_R:
 			if(val < 5){
-				FindpaiChangecol((byte)(val));
+				FindpaiChangecol(val);
 				FindpaiChangecol((byte)(val % 4 + 1));
 			}else{
-				FindpaiChangecol((byte)(val));
+				FindpaiChangecol(val);
 				FindpaiChangecol((byte)(val + 1));
 			}
 			break;
 		case PaiOper.OPER_PENG:
-			FindpaiChangecol((byte)(val), 2);
+			FindpaiChangecol(val, 2);
 			break;
 		case PaiOper.OPER_MGANG:
-			FindpaiChangecol((byte)(val), 3);
+			FindpaiChangecol(val, 3);
 			break;
 		case PaiOper.OPER_AGANG:
-			FindpaiChangecol((byte)(val), 4);
+			FindpaiChangecol(val, 4);
 			break;
 		case PaiOper.OPER_BGANG:
 		case PaiOper.OPER_PIZI:
 		case PaiOper.OPER_LAIZIG://基础 癞子_百搭
-			FindpaiChangecol((byte)(val));
+			FindpaiChangecol(val);
 			break;
 		default:
 			break;
@@ -435,7 +435,7 @@ public class HandsPai : PaiArr {
 			for (int i = 0; i < cnPaiNum; i++) {
 				AllPai[playerIndex][i].MoveTo(allPaiPos[i]);
 			}
-		}else if(needAni && (byte)playerIndex == (byte)SeatIndex.MINE){
+		}else if(needAni && playerIndex == (byte)SeatIndex.MINE){
 			BubbleSort(playerIndex);
 			// After sorting, a 3n+2 hand moves its slot 13 tile to slot 0 so the extra tile stands
 			// apart. Insert followed by RemoveAt keeps the list at 14.
