@@ -255,8 +255,7 @@ public class uiBtnFunction : MonoBehaviour {
 
                 // The Java string holds fields separated by '|'; the first two fields fill the
                 // share texts.
-                string[] rets = ret.Split('|');
-                return rets;
+                return ret.Split('|');
             }
             catch (Exception)
             {

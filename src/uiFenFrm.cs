@@ -115,8 +115,6 @@ public class uiFenFrm : MonoBehaviour {
     private IEnumerator playAni(SuanfenRet ret)
     {
         int i;
-        List<byte> laizi = GameRun.Self.currDeskData.LaiziArr;
-        List<byte> gang = GameRun.Self.currDeskData.GangArr;
         // Winning tiles are shown only for a single winner; with several winners all tile rows are
         // hidden.
         if (ret.WinnerIndex.Count == 1)
@@ -189,20 +187,19 @@ public class uiFenFrm : MonoBehaviour {
         {
             if (ret.WinnerIndex.Contains((byte)i))
             {
-                int winIdx = i;
                 itemArr[i].ShowPaixinfen(ret.jishu[i]);
                 int j=0;
-                while (j < ret.ani0[winIdx].Count)
+                while (j < ret.ani0[i].Count)
                 {
-                    itemArr[winIdx].ShowItem(ret.ani0[winIdx][j], ret.ani1[i][j], j, true);
+                    itemArr[i].ShowItem(ret.ani0[i][j], ret.ani1[i][j], j, true);
                     yield return new WaitForSeconds(anitime);
                     j++;
                 }
-                if (GameRun.Self.currDeskData.JiaBeiVal[winIdx] > 1)
+                if (GameRun.Self.currDeskData.JiaBeiVal[i] > 1)
                 {
                     itemArr[i].ShowJiabei(GameRun.Self.currDeskData.JiaBeiVal[i]);
                 }
-                itemArr[winIdx].ShowChumen(ret.chumen[winIdx]);
+                itemArr[i].ShowChumen(ret.chumen[i]);
             }
         }
 
@@ -226,8 +223,7 @@ public class uiFenFrm : MonoBehaviour {
         {
             if (ret.WinnerIndex.Contains((byte)i))
             {
-                int winIdx = i;
-                if (GameRun.Self.currDeskData.JiaBeiVal[winIdx] > 1)
+                if (GameRun.Self.currDeskData.JiaBeiVal[i] > 1)
                 {
                     itemArr[i].ShowJiabei(GameRun.Self.currDeskData.JiaBeiVal[i]);
                 }

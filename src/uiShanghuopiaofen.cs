@@ -66,7 +66,7 @@ public class UIShanghuopiaofen : MonoBehaviour {
         // First argument 0 marks the buy-in step; the second argument carries the choice, 1 for
         // buy.
         GameMsg.Self.SendMsg_4_9(0, 1, 0);
-        SoundHelper.Self.PlayChoose(64.ToString(), 0);
+        SoundHelper.Self.PlayChoose("64", 0);
         // The countdown is hidden so its expiry cannot send a second, default answer for this
         // step.
         uiDaojishi.Self.Hide();
@@ -76,7 +76,7 @@ public class UIShanghuopiaofen : MonoBehaviour {
     {
         objShanghuo.SetActive(false);
         GameMsg.Self.SendMsg_4_9(0, 0, 0);
-        SoundHelper.Self.PlayChoose(63.ToString(), 0);
+        SoundHelper.Self.PlayChoose("63", 0);
         uiDaojishi.Self.Hide();
     }
 
@@ -86,7 +86,7 @@ public class UIShanghuopiaofen : MonoBehaviour {
         // Step 2 is the bonus-point choice; the third argument is the number of points staked,
         // here 2.
         GameMsg.Self.SendMsg_4_9(2, 0, 2);
-        SoundHelper.Self.PlayChoose(62.ToString(), 0);
+        SoundHelper.Self.PlayChoose("62", 0);
         uiDaojishi.Self.Hide();
     }
 
@@ -95,7 +95,7 @@ public class UIShanghuopiaofen : MonoBehaviour {
         piaofen[0] = 2;
         objPiaofen.SetActive(false);
         GameMsg.Self.SendMsg_4_9(2, 0, 1);
-        SoundHelper.Self.PlayChoose(61.ToString(), 0);
+        SoundHelper.Self.PlayChoose("61", 0);
         uiDaojishi.Self.Hide();
     }
 
@@ -104,7 +104,7 @@ public class UIShanghuopiaofen : MonoBehaviour {
         piaofen[0] = 2;
         objPiaofen.SetActive(false);
         GameMsg.Self.SendMsg_4_9(2, 0, 0);
-        SoundHelper.Self.PlayChoose(60.ToString(), 0);
+        SoundHelper.Self.PlayChoose("60", 0);
         uiDaojishi.Self.Hide();
     }
     /// <summary>
@@ -149,8 +149,6 @@ public class UIShanghuopiaofen : MonoBehaviour {
         float exptime = 0.7f;
         Vector3 begpos = new Vector3(0f, 0f, 0f);
         Vector3 endpos = new Vector3(0f, 30f, 0f);
-        Color col1 = new Color32(0xff, 0xED, 0x00, 0xff);
-        Color col2 = new Color32(0xff, 0x3B, 0x00, 0xff);
         while (passTime < exptime)
         {
             passTime = Time.time - beginTime;
@@ -202,8 +200,6 @@ public class UIShanghuopiaofen : MonoBehaviour {
         float exptime = 0.7f;
         Vector3 begpos = new Vector3(0f, 0f, 0f);
         Vector3 endpos = new Vector3(0f, 30f, 0f);
-        Color col1 = new Color32(0xff, 0xED, 0x00, 0xff);
-        Color col2 = new Color32(0xff, 0x3B, 0x00, 0xff);
         while (passTime < exptime)
         {
             passTime = Time.time - beginTime;
