@@ -450,8 +450,8 @@ public class GameRun : MonoBehaviour
     #region 游戏开始，发牌
     public void G_Begin(byte zhuangIdx, byte[] saizi, List<byte> paiArr)
     {
-        // State 1 skips the reset here; any other state clears the table before dealing.
-        if (currDeskData.CurrGameState != 1)
+        // The waiting state skips the reset here; any other state clears the table before dealing.
+        if (currDeskData.CurrGameState != (int)DeskOper.DESK_WAITZG)
         {
             G_Init(false);
         }
@@ -944,8 +944,8 @@ public class GameRun : MonoBehaviour
     {
         this.playerDachupai.ClearDachu();
         yield return 1;
-        // oper 0 is a normal draw from the wall.
-        if (oper == 0)
+        // OPER_NULL is a normal draw from the wall.
+        if (oper == PaiOper.OPER_NULL)
         {
             this.playerDeskPai.Fapai(1, true);
             this.playerHandsPai.Qipai(palyeridx, oper, pai);

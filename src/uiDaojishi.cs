@@ -131,7 +131,7 @@ public class uiDaojishi : MonoBehaviour {
             {
                 switch (currOperType)
                 {
-                    case 1:
+                    case (byte)DaojishiType.GameOperDaojishi:
                         uiGameOper.Self.DaojishiOver();
                         PaiArr.ReColor();
                         break;
