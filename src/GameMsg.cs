@@ -309,11 +309,11 @@ public class GameMsg : MonoBehaviour
 	//飘分协议  法牌
 	void DealMsg_4_12 (MessageDate msg)
 	{
-		int dieryI = msg.ReadInt32 ();
-		int diyiI = msg.ReadInt32 ();
+		int caifu = msg.ReadInt32 ();
+		int zhuozidijin = msg.ReadInt32 ();
 		msg.ReadInt32 ();
 		msg.ReadInt32 ();
-		GameRun.Self.G_SetCaifu (dieryI, diyiI);
+		GameRun.Self.G_SetCaifu (caifu, zhuozidijin);
 	}
 	//应答信息 操作协议 
 	void DealMsg_4_20 (MessageDate msg)
@@ -425,19 +425,19 @@ public class GameMsg : MonoBehaviour
 		}
 
 		//游戏底牌数量
-		byte restpaiConut = msg.ReadByte ();
+		byte restpaiCount = msg.ReadByte ();
 		//底牌存放数组
-		List<byte>[] restPai = new List<byte>[restpaiConut];
+		List<byte>[] restPai = new List<byte>[restpaiCount];
 		//一个个数据装入
-		for (byte indexpai = 0; indexpai < restpaiConut; indexpai++) {
+		for (byte indexpai = 0; indexpai < restpaiCount; indexpai++) {
 			//玩家座位id
 			byte siteId=msg.ReadByte();
 			byte playerIndex = Desk.GetPlayerIndexBySiteId (siteId);
 			restPai [playerIndex] = new List<byte> ();
 
 			//底牌每种牌总数
-			byte paiconut = msg.ReadByte ();
-			for (byte i1 = 0; i1 < paiconut; ++i1) {
+			byte paiCount = msg.ReadByte ();
+			for (byte i1 = 0; i1 < paiCount; ++i1) {
 				restPai [playerIndex].Add (msg.ReadByte ());
 			}
 		}
@@ -478,9 +478,9 @@ public class GameMsg : MonoBehaviour
 		long[] fengding = new long[PLAYERCOUNT];
 
 		for (byte t = 0; t < PLAYERCOUNT; t++) {
-			byte clienSite=msg.ReadByte ();//玩家座位id
-			byte playesIndex=Desk.GetPlayerIndexBySiteId(clienSite);
-			playerType [playesIndex] = msg.ReadByte();//玩家输赢类型
+			byte siteId=msg.ReadByte ();//玩家座位id
+			byte playerIndex=Desk.GetPlayerIndexBySiteId(siteId);
+			playerType [playerIndex] = msg.ReadByte();//玩家输赢类型
 			byte playerHaidilao = msg.ReadByte ();//海底捞
 			byte playerMenqin = msg.ReadByte ();//门清
 			long maxFan = msg.ReadInt64 ();//上限番数
@@ -488,211 +488,211 @@ public class GameMsg : MonoBehaviour
 			long netloss = msg.ReadInt64 ();//净输赢数
 			// The hand name is a fixed 60-byte UTF-8 field. Pattern names are joined with '|' and
 			// split further down.
-			huPaimingzi [playesIndex] = msg.ReadString (60, Encoding.UTF8);
-			mai [playesIndex] = msg.ReadByte ();//买奖类型
-			piao [playesIndex] = msg.ReadByte ();//夹倍数
-			piaofen [playesIndex] = msg.ReadInt32 ();//飘分
-			gangqian [playesIndex] = msg.ReadInt32 ();//杠钱
-			heji [playesIndex]=msg.ReadInt32 ();//合计
-			fengding [playesIndex]=msg.ReadInt64 ();//字段
+			huPaimingzi [playerIndex] = msg.ReadString (60, Encoding.UTF8);
+			mai [playerIndex] = msg.ReadByte ();//买奖类型
+			piao [playerIndex] = msg.ReadByte ();//夹倍数
+			piaofen [playerIndex] = msg.ReadInt32 ();//飘分
+			gangqian [playerIndex] = msg.ReadInt32 ();//杠钱
+			heji [playerIndex]=msg.ReadInt32 ();//合计
+			fengding [playerIndex]=msg.ReadInt64 ();//字段
 			msg.ReadByte();
 			//判断破产
-			long moneyTotal=Desk.Players[playesIndex].m_Coin0;
+			long moneyTotal=Desk.Players[playerIndex].m_Coin0;
 
 			long limitMoney=Room.GetRoomTypeByRoomIndex(Room.currRoomInfo.roomIndex).LimitCoin[Room.currRoomInfo.coinType].limitMin;
 
 			// A player whose coins plus this round's result fall below the room's minimum is
 			// flagged.
-			if(moneyTotal+fengding[playesIndex]<limitMoney){
-				playerData.isdafei[playesIndex]=true;
+			if(moneyTotal+fengding[playerIndex]<limitMoney){
+				playerData.isdafei[playerIndex]=true;
 			}
 			playerData.Caifubeilv=GameString.cnString.Sf_djjb+":"+fenglingdi+GameString.cnString.Sf_bei;//
 			//结果界面名字
-			playerData.userNames [playesIndex] = Desk.Players [playesIndex].Nick;
+			playerData.userNames [playerIndex] = Desk.Players [playerIndex].Nick;
 			// Player type 1 gets six blank rows. Type 2 gets rows that mark the discarder. Type 3
 			// is a winner.
-			if (playerType [playesIndex] == 1) {
+			if (playerType [playerIndex] == 1) {
 				//放炮者
 			 
 				for(int nums=0;nums<6;nums++){
-					playerData.AddAniString(playesIndex,null,null,0);
+					playerData.AddAniString(playerIndex,null,null,0);
 				}
 
 			}
-			else if (playerType [playesIndex] == 2) {
-				playerData.AddAniString(playesIndex,null,null,0);
-				playerData.AddAniString(playesIndex,null,null,0);
+			else if (playerType [playerIndex] == 2) {
+				playerData.AddAniString(playerIndex,null,null,0);
+				playerData.AddAniString(playerIndex,null,null,0);
 				if(huType==2){
 					// HaiLaoType is compared with the loop counter t, which is the message order
 					// and not the local index, so it marks the t-th entry as the one who
 					// discarded.
 					if(t== HaiLaoType){
-						playerData.AddAniString(playesIndex,GameString.cnString.sf_dianpao,null,1);
-						if(playesIndex==0){
+						playerData.AddAniString(playerIndex,GameString.cnString.sf_dianpao,null,1);
+						if(playerIndex==0){
 							playerData.isdianpao = true;
 						}
 					}else{
-						playerData.AddAniString(playesIndex,null,null,0);
+						playerData.AddAniString(playerIndex,null,null,0);
 					}
 				}else if(4==huType){
 					if(t== HaiLaoType){
-						playerData.AddAniString(playesIndex,GameString.cnString.Hu_BeiQiangGang,null,1);//被抢杠
-						if(playesIndex==0){
+						playerData.AddAniString(playerIndex,GameString.cnString.Hu_BeiQiangGang,null,1);//被抢杠
+						if(playerIndex==0){
 							playerData.isbeiqianggang = true;
 						}
 					}else{
-						playerData.AddAniString(playesIndex,null,null,0);
+						playerData.AddAniString(playerIndex,null,null,0);
 					}
 				}else if(8==huType){
 					if(t== HaiLaoType){
-						playerData.AddAniString(playesIndex,GameString.cnString.Hu_GangPao,"x2",2);//"杠上炮"
-						if(playesIndex==0){
+						playerData.AddAniString(playerIndex,GameString.cnString.Hu_GangPao,"x2",2);//"杠上炮"
+						if(playerIndex==0){
 							playerData.isgangshangpao = true;
 						}
 					}else{
-						playerData.AddAniString(playesIndex,null,null,0);
+						playerData.AddAniString(playerIndex,null,null,0);
 					}
 				}else{
-					playerData.AddAniString(playesIndex,null,null,0);
+					playerData.AddAniString(playerIndex,null,null,0);
 				}
 				for(int j=0;j<3;j++){
-					playerData.AddAniString(playesIndex,null,null,0);
+					playerData.AddAniString(playerIndex,null,null,0);
 				}
 
 
-			} else if (playerType [playesIndex] == 3) {
+			} else if (playerType [playerIndex] == 3) {
 				//海底捞
 				if(playerHaidilao == 1)
 				{
-					playerData.AddAniString(playesIndex,GameString.cnString.Hu_HaiDiLao,"x2",2);
-					if(playesIndex == 0){
+					playerData.AddAniString(playerIndex,GameString.cnString.Hu_HaiDiLao,"x2",2);
+					if(playerIndex == 0){
 						playerData.ishaidilao = true;
 					}
 				}
 				else
-					playerData.AddAniString(playesIndex,null ,null,0);
+					playerData.AddAniString(playerIndex,null ,null,0);
 
 				//判断门清
-				if((huPaimingzi [playesIndex].Contains ("十三烂")==false)
-					&&(huPaimingzi [playesIndex].Contains ("小七对")==false)
+				if((huPaimingzi [playerIndex].Contains ("十三烂")==false)
+					&&(huPaimingzi [playerIndex].Contains ("小七对")==false)
 					&&(huType!=9)//胡牌方式   十三烂与小七对 与门清相斥
 				   &&(huType!=10)//胡牌方式   天地胡与小七对 与门清相斥
 					&&((huType==1)||(huType==3)))//胡牌方式 自摸 杠开
 				{
 					if(playerMenqin==1){
-						playerData.AddAniString(playesIndex,GameString.cnString.Men_qin,"x2",2);
+						playerData.AddAniString(playerIndex,GameString.cnString.Men_qin,"x2",2);
 					}else{
-						playerData.AddAniString(playesIndex,null ,null,0);
+						playerData.AddAniString(playerIndex,null ,null,0);
 					}
 				}else{
-						playerData.AddAniString(playesIndex,null ,null,0);//十三烂与小七对 与门清相斥
+						playerData.AddAniString(playerIndex,null ,null,0);//十三烂与小七对 与门清相斥
 
 					}
 			
-				playerData.WinnerIndex.Add(playesIndex);
+				playerData.WinnerIndex.Add(playerIndex);
 
 				switch(huType){
 				case 1:
-					playerData.AddAniString(playesIndex,GameString.cnString.Sf_zimo,null,1);//"自摸"
-					if(playesIndex==0){
+					playerData.AddAniString(playerIndex,GameString.cnString.Sf_zimo,null,1);//"自摸"
+					if(playerIndex==0){
 						playerData.iszimo = true;
 					}
 					break;
 				case 2:
-					playerData.AddAniString(playesIndex,null,null,0);//"点炮"
+					playerData.AddAniString(playerIndex,null,null,0);//"点炮"
 					break;
 				case 3:
-					playerData.AddAniString(playesIndex,GameString.cnString.Gang_kai,"x2",2);//"杠开"
-					if(playesIndex==0){
+					playerData.AddAniString(playerIndex,GameString.cnString.Gang_kai,"x2",2);//"杠开"
+					if(playerIndex==0){
 						playerData.isgangshangkai = true;
 					}
 					break;
 				case 4:
-					playerData.AddAniString(playesIndex,GameString.cnString.Hu_QiangGang,"x2",2);//抢杠胡
+					playerData.AddAniString(playerIndex,GameString.cnString.Hu_QiangGang,"x2",2);//抢杠胡
 					break;
 				case 8:
-					playerData.AddAniString(playesIndex,null,null,0);//杠冲
+					playerData.AddAniString(playerIndex,null,null,0);//杠冲
 					break;
 				case 9:
-					playerData.AddAniString(playesIndex,GameString.cnString.Hu_TianHu,null,1);//天胡
+					playerData.AddAniString(playerIndex,GameString.cnString.Hu_TianHu,null,1);//天胡
 					break;
 				case 10:
-					playerData.AddAniString(playesIndex,GameString.cnString.Hu_DiHu,null,1);//地胡
+					playerData.AddAniString(playerIndex,GameString.cnString.Hu_DiHu,null,1);//地胡
 					break;
 				}
 				//特效显示
 				//碰碰胡
-				if(playesIndex==0 && huPaimingzi [playesIndex].Contains("大七对")){
+				if(playerIndex==0 && huPaimingzi [playerIndex].Contains("大七对")){
 					playerData.ispengpenghu=true;
 				}
 				//小七对
-				if(playesIndex==0 &&huPaimingzi [playesIndex].Contains("小七对")){
+				if(playerIndex==0 &&huPaimingzi [playerIndex].Contains("小七对")){
 					playerData.isqidui=true;
 				}
 				//清一色
-				if(playesIndex==0 &&huPaimingzi [playesIndex].Contains("清一色")){
+				if(playerIndex==0 &&huPaimingzi [playerIndex].Contains("清一色")){
 					playerData.isqinyise=true;
 				}
 				//大单吊
-				if(playesIndex==0 &&huPaimingzi [playesIndex].Contains("大单吊"))
+				if(playerIndex==0 &&huPaimingzi [playerIndex].Contains("大单吊"))
 					playerData.isquanqiuren=true;
-				if(playesIndex==0 &&huPaimingzi [playesIndex].Contains("清一色")&&huPaimingzi [playesIndex].Contains("大七对")){
+				if(playerIndex==0 &&huPaimingzi [playerIndex].Contains("清一色")&&huPaimingzi [playerIndex].Contains("大七对")){
 					playerData.isqinyisepengpenghu=true;
 				}
-				if(playesIndex==0 &&huPaimingzi [playesIndex].Contains("清一色")&&huPaimingzi [playesIndex].Contains("小七对")){
+				if(playerIndex==0 &&huPaimingzi [playerIndex].Contains("清一色")&&huPaimingzi [playerIndex].Contains("小七对")){
 					playerData.isqinyiseqidui=true;
 				}
-				if(playesIndex==0 &&huPaimingzi [playesIndex].Contains("豪华")&&huPaimingzi [playesIndex].Contains("小七对")){
+				if(playerIndex==0 &&huPaimingzi [playerIndex].Contains("豪华")&&huPaimingzi [playerIndex].Contains("小七对")){
 					playerData.isqinyiseqidui=true;
 				}
 				//胡牌种类，
 
-				string[] paixingzi = huPaimingzi[playesIndex].Split(new char[]{'|'});
+				string[] paixingzi = huPaimingzi[playerIndex].Split(new char[]{'|'});
 				//显示胡牌的名字
-				playerData.HuName =huPaimingzi[playesIndex].Replace("|",string.Empty);
+				playerData.HuName =huPaimingzi[playerIndex].Replace("|",string.Empty);
 				// Up to three pattern names fill three rows, padded with blanks. Four or more
 				// names add no rows and shift the later columns.
 				switch(paixingzi.Length){
 				case 1:
-					playerData.AddAniString(playesIndex,paixingzi[0] ,null,1);
-					playerData.AddAniString(playesIndex,null,null,0);
-					playerData.AddAniString(playesIndex,null,null,0);
+					playerData.AddAniString(playerIndex,paixingzi[0] ,null,1);
+					playerData.AddAniString(playerIndex,null,null,0);
+					playerData.AddAniString(playerIndex,null,null,0);
 					break;
 				case 2:
-					playerData.AddAniString(playesIndex,paixingzi[0] ,null,1);
-					playerData.AddAniString(playesIndex,paixingzi[1] ,null,1);
-					playerData.AddAniString(playesIndex,null,null,0);
+					playerData.AddAniString(playerIndex,paixingzi[0] ,null,1);
+					playerData.AddAniString(playerIndex,paixingzi[1] ,null,1);
+					playerData.AddAniString(playerIndex,null,null,0);
 					break;
 				case 3:
-					playerData.AddAniString(playesIndex,paixingzi[0],null,1);
-					playerData.AddAniString(playesIndex,paixingzi[1] ,null,1);
-					playerData.AddAniString(playesIndex,paixingzi[2] ,null,1);
+					playerData.AddAniString(playerIndex,paixingzi[0],null,1);
+					playerData.AddAniString(playerIndex,paixingzi[1] ,null,1);
+					playerData.AddAniString(playerIndex,paixingzi[2] ,null,1);
 					break;
 				
 				}
 				}
 
-			if (mai [playesIndex] == 1) {
-				playerData.AddAniString(playesIndex,GameString.cnString.Sf_mai,"x2",2);
+			if (mai [playerIndex] == 1) {
+				playerData.AddAniString(playerIndex,GameString.cnString.Sf_mai,"x2",2);
 			} else {
-				playerData.AddAniString(playesIndex,null ,null,0);
+				playerData.AddAniString(playerIndex,null ,null,0);
 			}
 				//夹倍数
-			playerData.AddAniString(playesIndex,GameString.cnString.Sf_piaofen,piao [playesIndex].ToString(),2);
+			playerData.AddAniString(playerIndex,GameString.cnString.Sf_piaofen,piao [playerIndex].ToString(),2);
 				//这个循环为表格数据  杠分 合计
-			playerData.AddAniString (playesIndex, GameString.cnString.Sf_gangqian, gangqian [playesIndex].ToString (),2);
-			playerData.AddAniString (playesIndex, GameString.cnString.Sf_heji, heji [playesIndex].ToString (),2);
+			playerData.AddAniString (playerIndex, GameString.cnString.Sf_gangqian, gangqian [playerIndex].ToString (),2);
+			playerData.AddAniString (playerIndex, GameString.cnString.Sf_heji, heji [playerIndex].ToString (),2);
 
 			// For huType 9 or 10, the displayed score is forced to 10.
 			if(huType == 9 || huType == 10){
-				piaofen[playesIndex] = 10;
+				piaofen[playerIndex] = 10;
 			}
-			if (playerType [playesIndex] == 3) {
-				playerData.jishu[playesIndex]=GameString.cnString.Sf_sfjs+":"+piaofen[playesIndex];//
+			if (playerType [playerIndex] == 3) {
+				playerData.jishu[playerIndex]=GameString.cnString.Sf_sfjs+":"+piaofen[playerIndex];//
 			} else {
-				playerData.jishu[playesIndex]=string.Empty;
+				playerData.jishu[playerIndex]=string.Empty;
 			}
-			playerData.defenlong[playesIndex]=fengding[playesIndex];
+			playerData.defenlong[playerIndex]=fengding[playerIndex];
 		}
 		// Both branches call G_Suanfen; type 2 only adds the flag for a drawn game first.
 		if (type == 2) {

@@ -132,10 +132,10 @@ public class GameRun : MonoBehaviour
     public void showPay()
     {
         // 金币低于房间下限时弹出购买面板
-        long kongjianMinchou = Room.GetRoomTypeByRoomIndex(Room.currRoomInfo.roomIndex).LimitCoin[Room.currRoomInfo.coinType].limitMin;
+        long limitMoney = Room.GetRoomTypeByRoomIndex(Room.currRoomInfo.roomIndex).LimitCoin[Room.currRoomInfo.coinType].limitMin;
         // The top-up prompt applies only to gold-coin rooms, and only when the local player's
         // coins are below the current room's minimum.
-        if (Desk.Players[0].m_Coin0 < kongjianMinchou && Room.currRoomInfo.coinType == (byte)CoinType.gold)
+        if (Desk.Players[0].m_Coin0 < limitMoney && Room.currRoomInfo.coinType == (byte)CoinType.gold)
         {
             // 先判断是否弹出购买面板
             List<RoomType> rooms = Room.RoomList;
@@ -627,7 +627,7 @@ public class GameRun : MonoBehaviour
         }
         else
         {
-            StartCoroutine(this.huanzhaung());
+            StartCoroutine(this.huangzhuang());
         }
         DayTaskWWW.Self.Suanfen(sf);
         uiBtnFunction.Self.Init();
@@ -854,7 +854,7 @@ public class GameRun : MonoBehaviour
         this.playerCpgPai.SetLeftPai(PlayeragangPai);
     }
 
-    IEnumerator huanzhaung()
+    IEnumerator huangzhuang()
     {
         EffectHelper.Self.ShowEffect(EffectNameIndex.Huang, this.gameObject.transform, 5f);
         yield return new WaitForSeconds(1f);
@@ -940,7 +940,7 @@ public class GameRun : MonoBehaviour
     }
     #endregion
     #region 播放起牌动画
-    IEnumerator playQipaiAni(byte palyeridx, PaiOper oper, byte pai)
+    IEnumerator playQipaiAni(byte playerIndex, PaiOper oper, byte pai)
     {
         this.playerDachupai.ClearDachu();
         yield return 1;
@@ -948,13 +948,13 @@ public class GameRun : MonoBehaviour
         if (oper == PaiOper.OPER_NULL)
         {
             this.playerDeskPai.Fapai(1, true);
-            this.playerHandsPai.Qipai(palyeridx, oper, pai);
+            this.playerHandsPai.Qipai(playerIndex, oper, pai);
         }
         else if (oper == PaiOper.OPER_HAIDILAO)
         {
             this.playerDeskPai.Fapai(1, true);
-            this.playerHandsPai.Qipai(palyeridx, oper, pai);
-            if (palyeridx == 0)
+            this.playerHandsPai.Qipai(playerIndex, oper, pai);
+            if (playerIndex == 0)
             {
                 this.playerHandsPai.OpenEvents(false);
             }
@@ -963,14 +963,14 @@ public class GameRun : MonoBehaviour
         {
             // Fapai with false takes from the wall's tail end rather than its front.
             this.playerDeskPai.Fapai(1, false);
-            this.playerHandsPai.Qipai(palyeridx, oper, pai);
-            if (palyeridx == 0)
+            this.playerHandsPai.Qipai(playerIndex, oper, pai);
+            if (playerIndex == 0)
             {
                 this.playerHandsPai.OpenEvents(false);
                 yield return new WaitForSeconds(0.3f);
             }
         }
-        if (palyeridx == 0)
+        if (playerIndex == 0)
         {
             // A last-tile (haidilao) draw skips the countdown and the hand is not opened again.
             if (oper == PaiOper.OPER_HAIDILAO)

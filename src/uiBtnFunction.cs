@@ -245,8 +245,8 @@ public class uiBtnFunction : MonoBehaviour {
         // default texts.
         using (AndroidJavaClass jc = new AndroidJavaClass(HallConfig.packageName))
         {
-            IntPtr methodIDPtr = jc.GetRawClass();
-            if (methodIDPtr.ToInt32() == 0)
+            IntPtr classPtr = jc.GetRawClass();
+            if (classPtr.ToInt32() == 0)
                 return null;
 
             try
@@ -322,9 +322,9 @@ public class uiBtnFunction : MonoBehaviour {
         transOther.SetActive(tmpvis);
         using (AndroidJavaClass jc = new AndroidJavaClass(HallConfig.packageName))
         {
-            IntPtr methodIDPtr = jc.GetRawClass();
+            IntPtr classPtr = jc.GetRawClass();
             // When the Java class is missing, the file is written but neither shared nor saved.
-            if (methodIDPtr.ToInt32() == 0)
+            if (classPtr.ToInt32() == 0)
                 yield break;
 
             try
